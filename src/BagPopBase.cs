@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class BagPopBase : PopBase
+{
+	public string m_BagItemName { get; protected set; }
+
+	public MissionBase missionBase;
+
+	public OperationBase[] m_Operations;
+
+	protected bool m_IsDelete;
+
+	public override void Init(params string[] paramter)
+	{
+		base.Init(paramter);
+		if (paramter.Length > 0)
+		{
+			m_BagItemName = paramter[0];
+		}
+		for (int i = 0; i < m_Operations.Length; i++)
+		{
+			m_Operations[i].Init();
+		}
+	}
+
+	public override void Close()
+	{
+		base.Close();
+		ChargeDelete();
+		if (!string.IsNullOrEmpty(m_BagItemName))
+		{
+			if (m_IsDelete)
+			{
+				WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).DeleteItem(m_BagItemName);
+				MissionManager.Instance.DestroyBagPop(m_BagItemName);
+			}
+			else
+			{
+				WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).CloseBagPop(m_BagItemName);
+			}
+
+		}
+	}
+
+	public virtual void ChargeDelete()
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GameScene1 : MissionBase {
+
+	public override void Init(MissionName Name)
+    {
+        base.Init( Name);
+
+  
+    }
+}

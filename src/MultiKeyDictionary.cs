@@ -1,0 +1,30 @@
+/*
+ * Outer keys map to inner dictionaries keyed by a second key.
+ */
+using System.Collections.Generic;
+
+
+public class MultiKeyDictionary<T1, T2, T3> : Dictionary<T1, Dictionary<T2, T3>>
+{
+    public Dictionary<T2, T3> this[T1 key]
+    {
+        get
+        {
+            // Reading an absent outer key adds an empty inner dictionary, so the getter never
+            // returns null but does grow the map.
+            if (!ContainsKey(key)) Add(key, new Dictionary<T2, T3>());
+            Dictionary<T2, T3> fo;
+            TryGetValue(key, out fo);
+            return fo;
+        }
+    }
+
+    public bool ContainsKey(T1 key1, T2 key2)
+    {
+        Dictionary<T2, T3> fo;
+        TryGetValue(key1, out fo);
+        if (fo == null)
+            return false;
+        return fo.ContainsKey(key2);
+    }
+}

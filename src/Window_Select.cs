@@ -1,0 +1,9 @@
+/*
+ * An empty window type with no behaviour of its own.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Window_Select : WindowBase
+{
+}
