@@ -64,7 +64,7 @@ public class GameManager : MonoBehaviour
         Init();
     }
 
-    public void StartMission(MissionName MissionIndex, bool showInter)
+    public void StartMission(MissionName MissionIndex, bool showInter = false)
     {
         WindowManager.Instance.CloseWindow(WindowName.Window_Start);
         MissionManager.Instance.OpenMission(MissionIndex);

@@ -9,7 +9,12 @@ public enum AnimType
     Rotate,
     Jump,
     Fade,
-    Interval
+    Interval,
+    ImageColor,
+    Vector3,
+    Scale,
+    ShakePosition,
+    DelayCallBack
 }
 
 public enum PlayFrameType

@@ -133,7 +133,7 @@ public class Mission4 : MissionBase
                     m_oldshadowImage.InVisiable();
                     m_oldsFaceImage.InVisiable();
                     m_fightImage.Visiable();
-                    m_fightImage.GetComponent<UGUISpriteAnimation>().Play();
+                    m_fightImage.GetComponent<UGUISpriteAnimation>().play();
                 });
 
 

@@ -8,6 +8,11 @@ public abstract class OperationBase : MonoBehaviour
     public bool m_ItemDestroy;
     public int m_Value;
 
+    public OperationBase()
+    {
+        MissionManagerEx.Instance.m_Operations.Add(this);
+    }
+
     public abstract void Init();
 }
 

@@ -18,7 +18,7 @@ public class EventTrigger
 public class OperationBaseNew : MonoBehaviour
 {
     [Tooltip("参数名称")]
-    public SoundName m_soundName=SoundName.none;
+    public SoundName m_soundName=SoundName.nullbgm;
 
     public string m_OperationName;
     public string m_NeedSelectItemName;
@@ -171,7 +171,7 @@ public class OperationBaseNew : MonoBehaviour
         {
             m_EventTriggerComplete.m_CallBackEvent.Invoke();
         }
-        if (m_soundName > SoundName.none)
+        if (m_soundName > SoundName.nullbgm)
         {
             SoundManager.Instance.PlayEffect(m_soundName);
         }

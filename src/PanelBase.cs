@@ -7,6 +7,11 @@ public class PanelBase : MonoBehaviour
     // 板打开关闭时候的动画，暗门开关
     public bool[] m_IsDrakOpenClose = new bool[2];
 
+    public PanelBase()
+    {
+        MissionManagerEx.Instance.m_Panels.Add(this);
+    }
+
 
 	public virtual void Btn_Open()
     {

@@ -5,6 +5,11 @@ public class PopBase : MonoBehaviour
 
     public bool m_ShowFg = true;
 
+    public PopBase()
+    {
+        MissionManagerEx.Instance.m_Pops.Add(this);
+    }
+
     public virtual void Init(params string[] paramters)
     {
 		Debug.Log("PopBase  Init");

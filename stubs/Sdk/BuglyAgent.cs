@@ -1,0 +1,20 @@
+// Stand-in for the Bugly crash-reporting SDK (BuglyAgent). No reporting service: each call only logs.
+using UnityEngine;
+
+public static class BuglyAgent
+{
+	public static void ConfigDebugMode(bool enable)
+	{
+		Debug.Log("[BuglyAgent] ConfigDebugMode " + enable);
+	}
+
+	public static void InitWithAppId(string appId)
+	{
+		Debug.Log("[BuglyAgent] InitWithAppId " + appId);
+	}
+
+	public static void EnableExceptionHandler()
+	{
+		Debug.Log("[BuglyAgent] EnableExceptionHandler");
+	}
+}
