@@ -116,7 +116,7 @@ public class UGUISpriteAnimation : MonoBehaviour
 					PlayEnd();
 					return;
 				}
-				if (!m_IsEndCalled)
+				if (LoopTime < 0 && !m_IsEndCalled)
 				{
 					// 无限循环时第一遍结束也回调一次
 					PlayEnd();

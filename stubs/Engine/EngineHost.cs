@@ -45,6 +45,7 @@ namespace UnityEngine
 			Random.s_Random = new System.Random(0);
 			Screen.width = 640; Screen.height = 1136;
 			Application.internetReachability = NetworkReachability.NotReachable;
+			Application.systemLanguage = SystemLanguage.English;
 			Application.SetDataPath(dataPath);
 			Input.mousePosition = Vector3.zero;
 			EventSystem.current = new EventSystem();
