@@ -24,6 +24,8 @@ public class Mission1Tests : SceneTest
 		Tap("Window_Start/BtnStart");
 		Wait(4);
 		TurnOnAir();
+		Assert.True(GameDataManager.GetOpreationData("M1_GetRemote"));
+		Assert.True(GameDataManager.GetOpreationData("GetUpUseGetUpM1Remote"));
 		for (int i = 0; i < 10 && Temperature != "22"; i++) Wait(1);
 		Assert.Equal("22", Temperature);
 		Assert.Equal("bed_face_happiness", Bed("PlayerObject/Face").sprite.name);
@@ -62,5 +64,10 @@ public class Mission1Tests : SceneTest
 		Assert.True(Shows("Window_BackUI/FailedPanel"));
 		Assert.False(Shows("Window_BackUI/SuccessPanel"));
 		Assert.Equal(progress, GameDataManager.LastMission);
+
+		// reopening the level clears its operation keys
+		Tap("Window_BackUI/BtnRestart");
+		Wait(4);
+		Assert.False(GameDataManager.GetOpreationData("M1_GetRemote"));
 	}
 }

@@ -1,0 +1,262 @@
+// Missions 12 to 16 played through the host surface: per level the winning taps along its code's path (progress
+// saved, every hint's operation keys done), then its failure branches one after another (each restarted from the
+// result window); Next from Mission11 to Mission12; Mission16's last panel and its rating link.
+using UnityEngine;
+using Xunit;
+
+public class Levels12to16Tests : SceneTest
+{
+	/// <summary>Taps the bag slot holding the item (slots share one name, so the slot takes the item's name first).</summary>
+	static void Select(string item)
+	{
+		Assert.True(WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).GetItem(item, out BagItem slot), "in bag: " + item);
+		slot.gameObject.name = item;
+		Tap("Window_Bag/Scroll/Viewport/Items/" + item + "/Trigger");
+	}
+
+	static void Use(string item, string target)
+	{
+		Select(item);
+		Tap(target);
+	}
+
+	int m_StartLog;
+
+	/// <summary>Starts the game and opens the level; what the start screen logs is not the level's.</summary>
+	void Play(MissionName level)
+	{
+		StartGame();
+		m_StartLog = Output.ToString().Length;
+		GameManager.Instance.StartMission(level);
+		Wait(4);
+	}
+
+	void NoExceptions() => Assert.DoesNotContain("Exception", Output.ToString().Substring(m_StartLog));
+
+	void Won(MissionName level)
+	{
+		NoExceptions();
+		Assert.Equal((int)level + 1, GameDataManager.LastMission);
+		Assert.True(Shows("Window_BackUI/SuccessPanel"));
+		foreach (var tip in TipManager.Instance.GetNowMissionAllTipsInfo((int)level + 1))
+			foreach (var key in tip.Condition.Split(','))
+				Assert.True(GameDataManager.GetOpreationData(key), "hint " + tip.ID + " key " + key);
+	}
+
+	void FailedThenRestart(float seconds)
+	{
+		Wait(seconds);
+		NoExceptions();
+		Assert.True(Shows("Window_BackUI/FailedPanel"));
+		Assert.False(Shows("Window_BackUI/SuccessPanel"));
+		Tap("Window_BackUI/BtnRestart");
+		Wait(4);
+		Assert.False(Shows("Window_BackUI/FailedPanel"));
+	}
+
+	[Fact]
+	public void Mission12_LightOffCatchTheUfoAndRideIt()
+	{
+		Play(MissionName.Mission12);
+		Tap("Mission12/Panels/ClosetDoor");
+		Wait(2.1f);
+		Tap("Mission12/Panels/Switch");
+		Tap("Mission12/Panels/Sky/UFO");
+		Wait(3);
+		Tap("Mission12/Panels/Sky/LandedUfo");
+		Use("GetUpM12_UFO", "BedObject/Quilt");
+		Wait(3);
+		Won(MissionName.Mission12);
+	}
+
+	[Fact]
+	public void Mission12_Failures()
+	{
+		Play(MissionName.Mission12);
+		int progress = GameDataManager.LastMission;
+		Tap("BedObject/Quilt");
+		FailedThenRestart(2);
+
+		// in the dark the air conditioner draws the lightning
+		Tap("Mission12/Panels/ClosetDoor");
+		Wait(2.1f);
+		Tap("Mission12/Panels/Switch");
+		Tap("Mission12/Panels/AirConditioner");
+		FailedThenRestart(3);
+
+		// in the dark the curtain opens and drops the ball: thrown out of the window, or at the man, it knocks him out
+		for (int i = 0; i < 2; i++)
+		{
+			Tap("Mission12/Panels/ClosetDoor");
+			Wait(2.1f);
+			Tap("Mission12/Panels/Switch");
+			Tap("Mission12/Panels/TouchWindow");
+			Wait(5);
+			Tap("Mission12/Panels/TouchBall");
+			Use("GetUpM12_Baseball", i == 0 ? "Mission12/Panels/TouchWindow" : "BedObject/Quilt");
+			FailedThenRestart(6);
+		}
+		Assert.Equal(progress, GameDataManager.LastMission);
+	}
+
+	[Fact]
+	public void Mission13_FanTheFireSaltTheIceSweepTheStoatAway()
+	{
+		Play(MissionName.Mission13);
+		Tap("Mission13/Panels/Fan");
+		Use("GetUpM13_Fan", "Mission13/Panels/Fireplace");
+		Assert.False(EngineHost.Tap("Mission13/Panels/Broom"));
+		Wait(4);
+		Tap("Mission13/Panels/TouchSalt");
+		Use("GetUpM13_Salt", "Mission13/Panels/TouchIce");
+		Tap("Mission13/Panels/Broom");
+		Use("GetUpM13_Broom", "Mission13/Panels/StoatUp");
+		Wait(9);
+		Tap("BedObject/Quilt");
+		Wait(2);
+		Won(MissionName.Mission13);
+	}
+
+	[Fact]
+	public void Mission13_Failures()
+	{
+		Play(MissionName.Mission13);
+		Tap("VerticalBedObject/Quilt");
+		FailedThenRestart(2);
+
+		Tap("Mission13/Panels/Fan");
+		Use("GetUpM13_Fan", "VerticalBedObject/Quilt");
+		FailedThenRestart(2);
+
+		Tap("Mission13/Panels/Awl");
+		Use("GetUpM13_Awl", "Mission13/Panels/TouchIce");
+		FailedThenRestart(2.5f);
+
+		for (int i = 0; i < 3; i++)
+		{
+			Tap("Mission13/Panels/Rope");
+			Wait(3.6f);
+		}
+		FailedThenRestart(3);
+	}
+
+	[Fact]
+	public void Mission14_TheExcavatorFetchesTheSweater()
+	{
+		Play(MissionName.Mission14);
+		Tap("Mission14/Panels/HandShank");
+		Use("GetUpM14_HandShank", "Mission14/Panels/Excavator");
+		Wait(7);
+		Tap("Excavator/Sweater");
+		Use("GetUpM14_Clothing", "VerticalBedObject/Quilt");
+		Wait(2);
+		Won(MissionName.Mission14);
+	}
+
+	[Fact]
+	public void Mission14_Failures()
+	{
+		Play(MissionName.Mission14);
+		Tap("VerticalBedObject/Quilt");
+		FailedThenRestart(2);
+
+		Tap("Mission14/Panels/Lipstick");
+		Use("GetUpM14_Lipstick", "VerticalBedObject/Quilt");
+		FailedThenRestart(4.5f);
+	}
+
+	[Fact]
+	public void Mission15_TheTieBarMakesTheBulbTellOfTheGreenPepper()
+	{
+		Play(MissionName.Mission15);
+		Tap("Mission15/Panels/TieBar");
+		Use("GetUpM15_TieBar", "Mission15/Panels/Bulb");
+		Tap("Mission15/Panels/Bulb");
+		Wait(0.5f);
+		Tap("GreenPepperPop/GreenPepper");
+		Tap("GreenPepperPop/BtnClose");
+		Use("GetUpM15_GgreenPepper", "BedObject/Quilt");
+		Wait(3);
+		Won(MissionName.Mission15);
+	}
+
+	[Fact]
+	public void Mission15_Failures()
+	{
+		Play(MissionName.Mission15);
+		Tap("BedObject/Quilt");
+		FailedThenRestart(2);
+
+		// without the tie bar the bulb tells of the remote: the air conditioner freezes the man
+		Tap("Mission15/Panels/Bulb");
+		Wait(0.5f);
+		Tap("RemotePop/Remote");
+		Tap("RemotePop/BtnClose");
+		Use("GetUpM1Remote", "Mission15/Panels/AirConditioner");
+		FailedThenRestart(5);
+
+		Tap("Mission15/Panels/TieBar");
+		Use("GetUpM15_TieBar", "Mission15/Panels/Bulb");
+		Tap("Mission15/Panels/Bulb");
+		Wait(0.5f);
+		Tap("GreenPepperPop/GreenPepper");
+		Tap("GreenPepperPop/BtnClose");
+		Use("GetUpM15_GgreenPepper", "Mission15/Panels/AirConditioner");
+		FailedThenRestart(8);
+	}
+
+	[Fact]
+	public void Mission16_PhotoOfTheWomanWinsTheLastLevel_NextRates()
+	{
+		Play(MissionName.Mission16);
+		int progress = GameDataManager.LastMission;
+		Tap("Mission16/Panels/Fan");
+		Tap("Mission16/Panels/PhotoCamera");
+		Use("GetUpM16_Fan", "Mission16/Panels/Woman");
+		// the boyfriend comes after 2 s; his cycle is 1.5 s, looking away from 1.2 s to 1.6 s of it
+		Wait(2 + 1.5f + 1.3f);
+		Use("GetUpM16_Camera", "Mission16/Panels/Woman");
+		Use("GetUpM16_Photograph", "BedObject/Quilt");
+		Wait(5.5f);
+		NoExceptions();
+		Assert.True(Shows("Window_BackUI/GameOverPanel"));
+		Assert.False(Shows("Window_BackUI/SuccessPanel"));
+		Assert.Equal(progress, GameDataManager.LastMission);
+		foreach (var tip in TipManager.Instance.GetNowMissionAllTipsInfo(16))
+			Assert.True(GameDataManager.GetOpreationData(tip.Condition), "hint " + tip.ID);
+
+		Tap("Window_BackUI/GameOverPanel/BtnNext");
+		Assert.Contains("OpenURL: " + AppConst.LikeUrl, Output.ToString());
+		Assert.True(Shows("Window_BackUI/GameOverPanel"));
+	}
+
+	[Fact]
+	public void Mission16_Failures()
+	{
+		Play(MissionName.Mission16);
+		Tap("BedObject/Quilt");
+		FailedThenRestart(2);
+
+		Tap("Mission16/Panels/Fan/Switch");
+		FailedThenRestart(4.5f);
+
+		// the camera before the fan, or while the boyfriend looks: he fights
+		Tap("Mission16/Panels/PhotoCamera");
+		Use("GetUpM16_Camera", "Mission16/Panels/Woman");
+		FailedThenRestart(3.5f);
+		Tap("Mission16/Panels/Fan");
+		Tap("Mission16/Panels/PhotoCamera");
+		Use("GetUpM16_Fan", "Mission16/Panels/Woman");
+		Wait(2.5f);
+		Use("GetUpM16_Camera", "Mission16/Panels/Woman");
+		FailedThenRestart(3.5f);
+
+		// the photo shown to the air conditioner makes it smoke
+		Tap("Mission16/Panels/Fan");
+		Tap("Mission16/Panels/PhotoCamera");
+		Use("GetUpM16_Fan", "Mission16/Panels/Woman");
+		Use("GetUpM16_Camera", "Mission16/Panels/Woman");
+		Use("GetUpM16_Photograph", "Mission16/Panels/AirConditioner");
+		FailedThenRestart(6);
+	}
+}
