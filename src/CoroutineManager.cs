@@ -1,6 +1,7 @@
 /*
  * Runs coroutines for objects that are not MonoBehaviours or that may be deactivated. DelayStart
- * calls an action after a number of scaled seconds; AddCoroutine keeps one coroutine per key and
+ * calls an action after a number of real seconds (it runs on under Time.timeScale 0, as the hint
+ * window's rating unlock needs); AddCoroutine keeps one coroutine per key and
  * stops the earlier one when a new one starts under the same key.
  */
 using System;
@@ -36,7 +37,11 @@ public class CoroutineManager : MonoBehaviour
 
 	IEnumerator DelayCoroutine(float delayTime, Action action)
 	{
-		yield return new WaitForSeconds(delayTime);
+		float end = Time.realtimeSinceStartup + delayTime;
+		while (Time.realtimeSinceStartup < end)
+		{
+			yield return null;
+		}
 		if (action != null)
 		{
 			action();

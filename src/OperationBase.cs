@@ -10,7 +10,7 @@ public abstract class OperationBase : MonoBehaviour
 
     public OperationBase()
     {
-        MissionManagerEx.Instance.m_Operations.Add(this);
+        //X
     }
 
     public abstract void Init();

@@ -198,7 +198,7 @@ public class Window_Common : WindowBase
 
 	public void UpdateAdButton()
 	{
-		if (!GameDataManager.IsBuyAd)
+		if (GameDataManager.IsBuyAd)
 		{
 			m_removeAdButton.gameObject.SetActive(false);
 			m_restartButton.transform.localPosition = m_removeAdButton.transform.localPosition;

@@ -5,12 +5,14 @@ using Xunit;
 
 public class Levels02to06Tests : SceneTest
 {
-	/// <summary>Taps the bag slot holding the item (slots share one name, so the slot takes the item's name first).</summary>
+	/// <summary>Taps the bag slot holding the item (slots share one name, so the slot is named for the tap).</summary>
 	static void Select(string item)
 	{
 		Assert.True(WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).GetItem(item, out BagItem slot), "in bag: " + item);
+		string name = slot.gameObject.name;
 		slot.gameObject.name = item;
 		Tap("Window_Bag/Scroll/Viewport/Items/" + item + "/Trigger");
+		slot.gameObject.name = name;
 	}
 
 	void NoExceptions()
@@ -20,11 +22,14 @@ public class Levels02to06Tests : SceneTest
 		Assert.True(i < 0, i < 0 ? "" : o.Substring(i, System.Math.Min(1500, o.Length - i)));
 	}
 
+	/// <summary>Progress saved, the success panel up, and every hint of the level done by the winning path.</summary>
 	void Won(MissionName level)
 	{
 		NoExceptions();
 		Assert.Equal((int)level + 1, GameDataManager.LastMission);
 		Assert.True(Shows("Window_BackUI/SuccessPanel"));
+		foreach (var tip in TipManager.Instance.GetNowMissionAllTipsInfo((int)level + 1))
+			Assert.All(tip.Condition.Split(','), key => Assert.True(GameDataManager.GetOpreationData(key), tip.ID + ": " + key));
 	}
 
 	void Failed()
@@ -71,5 +76,253 @@ public class Levels02to06Tests : SceneTest
 		Tap("BedObject/Quilt");
 		Wait(4);
 		Failed();
+	}
+
+	[Fact]
+	public void Mission3_ChargedPhoneGivesTheNumberThatWarmsTheRoomAndWins()
+	{
+		StartGame();
+		OpenLevel<Mission3>(MissionName.Mission3);
+		Tap("Mission3/Panels/UsbLine");
+		Wait(1);
+		Select("GetUpM3UsbLine");
+		Tap("Mission3/Panels/Phone");
+		Tap("Mission3/Panels/Phone");
+		Tap("PhonePop/Screen/Number");
+		Wait(1);
+		Tap("UIRoot/PopCloseMask");
+		Assert.False(Shows("PhonePop"));
+		Select("GetUpM3Number");
+		Tap("Mission3/Panels/AC");
+		Tap("VerticalBedObject/Quilt");
+		Wait(2);
+		Won(MissionName.Mission3);
+	}
+
+	[Fact]
+	public void Mission3_Failures()
+	{
+		StartGame();
+		OpenLevel<Mission3>(MissionName.Mission3);
+		Tap("VerticalBedObject/Quilt");
+		Wait(2);
+		Failed();
+
+		Tap("Mission3/Panels/Phone");
+		Tap("PhonePop/Screen/BtnCallGirl");
+		Wait(10);
+		Failed();
+
+		Tap("Mission3/Panels/Phone");
+		Tap("PhonePop/Screen/BtnCall911");
+		Wait(6);
+		Failed();
+
+		Tap("Mission3/Front/RightQuilt");
+		Wait(4);
+		Failed();
+	}
+
+	[Fact]
+	public void Mission4_MoneyUmbrellaStickThenClothingWins()
+	{
+		StartGame();
+		OpenLevel<Mission4>(MissionName.Mission4);
+		Tap("Mission4/Panels/Money");
+		Tap("Mission4/Panels/Stick");
+		Wait(1);
+		Select("GetUpM4Money");
+		Tap("Mission4/Panels/Window/Attacker");
+		Wait(1.5f);
+		Tap("Mission4/Panels/UmbrellaItem");
+		Wait(1);
+		Select("GetUpM4Umbrella");
+		Tap("VerticalBedObject/Quilt");
+		Select("GetUpM4Stick");
+		Tap("Mission4/Panels/Scuttle");
+		Wait(4);
+		Tap("Mission4/Panels/Sweater");
+		Wait(1);
+		Select("GetUpM4Clothing");
+		Tap("VerticalBedObject/Quilt");
+		Wait(2);
+		Won(MissionName.Mission4);
+	}
+
+	[Fact]
+	public void Mission4_Failures()
+	{
+		StartGame();
+		OpenLevel<Mission4>(MissionName.Mission4);
+		Tap("VerticalBedObject/Quilt");
+		Wait(2);
+		Failed();
+
+		foreach (var target in new[] { "Scuttle", "Window/Attacker", "Stove" })
+		{
+			Tap("Mission4/Panels/Stick");
+			Wait(1);
+			Select("GetUpM4Stick");
+			Tap("Mission4/Panels/" + target);
+			Wait(7);
+			Failed();
+		}
+
+		Tap("Mission4/Panels/Money");
+		Wait(1);
+		Select("GetUpM4Money");
+		Tap("Mission4/Panels/Stove");
+		Wait(5);
+		Failed();
+	}
+
+	/// <summary>Mission5 up to the cooking cup: phone and noodles taken (and the gloves from the web), kettle boiled, water poured.</summary>
+	static void CookNoodles(bool gloves)
+	{
+		Tap("Mission5/Panels/Phone");
+		Tap("Mission5/Panels/CupNoodles");
+		if (gloves)
+		{
+			Tap("Mission5/Panels/Fly");
+			Wait(1);
+			Select("GetUpM5_Fly");
+			Tap("Mission5/Panels/Web");
+			Wait(3);
+			Tap("Mission5/Panels/Gloves");
+		}
+		Tap("Mission5/Panels/Socket");
+		Wait(3.5f);
+		Select("GetUpM5_CupNoodles");
+		Tap("Mission5/Panels/Kettle");
+		Wait(1.5f);
+	}
+
+	[Fact]
+	public void Mission5_RipeNoodlesEatenWithGlovesWin()
+	{
+		StartGame();
+		OpenLevel<Mission5>(MissionName.Mission5);
+		CookNoodles(true);
+		Wait(5);
+		Select("GetUpM5_Gloves");
+		Tap("Mission5/Panels/Cup/Cooking");
+		Wait(9);
+		Won(MissionName.Mission5);
+	}
+
+	[Fact]
+	public void Mission5_Failures()
+	{
+		StartGame();
+		OpenLevel<Mission5>(MissionName.Mission5);
+		Tap("BedObject/Quilt");
+		Wait(2);
+		Failed();
+
+		foreach (var (pickup, item, target) in new[] { ("Chili", "GetUpM2Chili", "BedObject/Quilt"),
+			("Phone", "GetUpM5_Cellphone", "BedObject/Quilt"), ("Chili", "GetUpM2Chili", "Mission5/Panels/AC") })
+		{
+			Tap("Mission5/Panels/" + pickup);
+			Wait(1);
+			Select(item);
+			Tap(target);
+			Wait(5);
+			Failed();
+		}
+
+		Tap("Mission5/Panels/Web");
+		Wait(6);
+		Failed();
+
+		Tap("Mission5/Panels/Socket");
+		Wait(7);
+		Failed();
+
+		CookNoodles(false);
+		Tap("Mission5/Panels/Cup/Cooking");
+		Wait(8);
+		Failed();
+
+		CookNoodles(true);
+		Select("GetUpM5_Gloves");
+		Tap("Mission5/Panels/Cup/Cooking");
+		Wait(10);
+		Failed();
+	}
+
+	static void HitCaveman(int times)
+	{
+		for (int i = 0; i < times; i++)
+		{
+			Tap("Mission6/Panels/Rocks");
+			Wait(1);
+			Select("GetUpM6Rock");
+			Tap("Mission6/Panels/Caveman");
+			Wait(3);
+		}
+	}
+
+	[Fact]
+	public void Mission6_ThirdRockGivesTheBigFireForTheBarbecueAndWins()
+	{
+		StartGame();
+		OpenLevel<Mission6>(MissionName.Mission6);
+		HitCaveman(3);
+		Tap("Mission6/Panels/Caveman/TouchBigFire");
+		Wait(1);
+		Select("GetUpM6BigFire");
+		Tap("Mission6/Panels/Bonfire");
+		Wait(4.5f);
+		Tap("BedObject/Quilt");
+		Wait(2);
+		Won(MissionName.Mission6);
+	}
+
+	[Fact]
+	public void Mission6_Failures()
+	{
+		StartGame();
+		OpenLevel<Mission6>(MissionName.Mission6);
+		Tap("BedObject/Quilt");
+		Wait(2);
+		Failed();
+
+		HitCaveman(4);
+		Wait(1);
+		Failed();
+
+		foreach (var target in new[] { "Bonfire", "CoatHanger" })
+		{
+			HitCaveman(2);
+			Tap("Mission6/Panels/Caveman/TouchFire");
+			Wait(1);
+			Select("GetUpM6Fire");
+			Tap("Mission6/Panels/" + target);
+			Wait(7);
+			Failed();
+		}
+	}
+
+	[Fact]
+	public void NextFromMission1OpensMission2()
+	{
+		StartGame();
+		OpenLevel<Mission1>(MissionName.Mission1);
+		Tap("Mission1/Panels/Remote");
+		Wait(1);
+		Select("GetUpM1Remote");
+		Tap("Mission1/Panels/AC");
+		Wait(7);
+		Tap("BedObject/Quilt");
+		Wait(2);
+		Won(MissionName.Mission1);
+
+		Tap("Window_BackUI/SuccessPanel/BtnNext");
+		Wait(4);
+		Assert.False(Shows("Window_BackUI/SuccessPanel"));
+		Assert.False(Shows("Mission1"));
+		Assert.Equal(MissionName.Mission2, MissionManager.Instance.m_MissionNow.m_MissionName);
+		Assert.True(Shows("Mission2/Panels/AC"));
+		Assert.True(Shows("BedObject/Quilt"));
 	}
 }

@@ -1,36 +1,66 @@
-// Levels 7 to 11 played by taps: per level its winning path, then its failure branches.
-using UnityEngine.UI;
+// Missions 7 to 11 played through the host surface: per level the winning taps along its code's path (progress
+// saved, every hint's operation keys done), then its failure branches one after another (each restarted from the
+// result window); Next from Mission6 to Mission7.
 using Xunit;
 
 public class Levels07to11Tests : SceneTest
 {
-	public Levels07to11Tests() { UnityEngine.Application.logMessageReceived += (c, st, t) => System.IO.File.AppendAllText("/tmp/m7data/log.txt", t + ": " + c + "\n"); } // DEBUG
-	/// <summary>After a second (the item has flown into its slot), selects a bag item (its slot's button,
-	/// as a tap on it does) and taps a target with it.</summary>
+	/// <summary>Once a new item has flown into the bag (1 s after a pickup), taps the bag slot holding the item (slots
+	/// share one name, so the slot takes the item's name for the tap), then the target.</summary>
 	static void Use(string item, string target)
 	{
 		Wait(1);
-		var bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
-		Assert.True(bag.GetItem(item, out BagItem slot), "no " + item + " in the bag");
-		slot.m_Trigger.GetComponent<Button>().onClick.Invoke();
+		Assert.True(WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).GetItem(item, out BagItem slot), "in bag: " + item);
+		string name = slot.gameObject.name;
+		slot.gameObject.name = item;
+		Tap("Window_Bag/Scroll/Viewport/Items/" + item + "/Trigger");
+		slot.gameObject.name = name;
 		Tap(target);
 	}
 
-	void Won(int lastMission)
+	void NoExceptions()
 	{
-		Assert.Equal(lastMission, GameDataManager.LastMission);
+		string log = "\n" + Output;
+		int at = log.IndexOf("\nException: ");
+		Assert.True(at < 0, at < 0 ? "" : log.Substring(at, System.Math.Min(1500, log.Length - at)));
+	}
+
+	void Won(MissionName level)
+	{
+		NoExceptions();
+		Assert.Equal((int)level + 1, GameDataManager.LastMission);
 		Assert.True(Shows("Window_BackUI/SuccessPanel"));
+		foreach (var tip in TipManager.Instance.GetNowMissionAllTipsInfo((int)level + 1))
+			foreach (var key in tip.Condition.Split(','))
+				Assert.True(GameDataManager.GetOpreationData(key), "hint " + tip.ID + " key " + key);
 	}
 
 	/// <summary>Waits for the failure panel, then restarts the level from it.</summary>
-	static void FailedThenRestart(float seconds)
+	void FailedThenRestart(float seconds)
 	{
 		Wait(seconds);
+		NoExceptions();
 		Assert.True(Shows("Window_BackUI/FailedPanel"));
 		Assert.False(Shows("Window_BackUI/SuccessPanel"));
 		Tap("Window_BackUI/BtnRestart");
 		Wait(4);
 		Assert.False(Shows("Window_BackUI/FailedPanel"));
+	}
+
+	[Fact]
+	public void NextAfterMission6OpensMission7()
+	{
+		StartGame();
+		OpenLevel<Mission6>(MissionName.Mission6).OpenSucceed();
+		Wait(1);
+		Tap("Window_BackUI/SuccessPanel/BtnNext");
+		Wait(4);
+		Assert.IsType<Mission7>(MissionManager.Instance.m_MissionNow);
+		Assert.True(Shows("Mission7/Panels/Window"));
+		Assert.True(Shows("BedObject/Quilt"));
+		Assert.False(Shows("Mission6"));
+		Assert.False(Shows("Window_BackUI/SuccessPanel"));
+		NoExceptions();
 	}
 
 	[Fact]
@@ -47,7 +77,7 @@ public class Levels07to11Tests : SceneTest
 		Tap("Mission7/Panels/TouchGiftSocks");
 		Use("GetUpM7HotWaterBottle", "BedObject/Quilt");
 		Wait(3);
-		Won(7);
+		Won(MissionName.Mission7);
 	}
 
 	[Fact]
@@ -85,6 +115,205 @@ public class Levels07to11Tests : SceneTest
 		Use("GetUpM7Z", "BedObject/Quilt");
 		Wait(9);
 		Tap("Mission7/Panels/TouchGiftSocks");
+		FailedThenRestart(3);
+	}
+
+	[Fact]
+	public void Mission8_HookThroughTheHatch_FirewoodUpAndSplitWoodDown_StoveWarmsHim()
+	{
+		StartGame();
+		OpenLevel<Mission8>(MissionName.Mission8);
+		Tap("Mission8/Panels/Hook");
+		Use("GetUpM8_Hook", "Mission8/Panels/Scuttle"); // the girl looks down 2-3 s of every 7
+		Wait(2);
+		Tap("Mission8/Panels/Rope");
+		Wait(4.5f);
+		Tap("Mission8/Panels/Rope/TouchSplitWood");
+		Use("GetUpM8_SplitWood", "Mission8/Panels/Stove");
+		Wait(2.5f);
+		Tap("VerticalBedObject/Quilt");
+		Wait(2);
+		Won(MissionName.Mission8);
+	}
+
+	[Fact]
+	public void Mission8_Failures()
+	{
+		StartGame();
+		OpenLevel<Mission8>(MissionName.Mission8);
+		Tap("VerticalBedObject/Quilt");
+		FailedThenRestart(3);
+
+		// The hatch tapped while the girl looks down.
+		Wait(5.5f);
+		Tap("Mission8/Panels/Scuttle");
+		FailedThenRestart(6);
+
+		Tap("Mission8/Panels/SharkLeftEnd");
+		Tap("Mission8/Panels/SharkRightEnd");
+		FailedThenRestart(4);
+
+		Tap("Mission8/Panels/Hook");
+		Use("GetUpM8_Hook", "Mission8/Panels/FishingHole");
+		FailedThenRestart(7);
+	}
+
+	static void Mission9TakeMagnet()
+	{
+		Tap("Mission9/Panels/Scissor");
+		Use("GetUpM9Scissor", "Mission9/Panels/Wire");
+		Use("GetUpM9Wire", "Mission9/Panels/Socket");
+		Wait(1.5f);
+		Tap("Mission9/Panels/Magnet");
+	}
+
+	[Fact]
+	public void Mission9_WireToSocket_MagnetTakesNezhasHotWheel_FanOnWins()
+	{
+		StartGame();
+		OpenLevel<Mission9>(MissionName.Mission9);
+		Mission9TakeMagnet();
+		Use("GetUpM9ReinforceMagnet", "Mission9/Panels/Nezha/Body");
+		Wait(3.5f);
+		Use("GetUpM9HotWheel", "Mission9/Panels/Fan");
+		Tap("Mission9/Panels/FanSwitch");
+		Tap("BedObject/Quilt");
+		Wait(2);
+		Won(MissionName.Mission9);
+	}
+
+	[Fact]
+	public void Mission9_Failures()
+	{
+		StartGame();
+		OpenLevel<Mission9>(MissionName.Mission9);
+		Tap("BedObject/Quilt");
+		FailedThenRestart(3);
+
+		Tap("Mission9/Panels/FanSwitch");
+		FailedThenRestart(5);
+
+		Tap("Mission9/Panels/Wire");
+		FailedThenRestart(4);
+
+		Tap("Mission9/Panels/Trash");
+		FailedThenRestart(3);
+
+		Tap("Mission9/Panels/Slingshot");
+		Use("GetUpM9Slingshot", "Mission9/Panels/Nezha/Body");
+		FailedThenRestart(7);
+
+		Mission9TakeMagnet();
+		Use("GetUpM9ReinforceMagnet", "Mission9/Panels/SunWukongBody");
+		FailedThenRestart(4);
+
+		Mission9TakeMagnet();
+		Use("GetUpM9ReinforceMagnet", "Mission9/Panels/Nezha/Body");
+		Wait(3.5f);
+		Use("GetUpM9HotWheel", "BedObject/Quilt");
+		FailedThenRestart(4);
+	}
+
+	static void Mission10SteelWoolOnTheLady()
+	{
+		Tap("Mission10/Panels/ClosetDoor");
+		Tap("Mission10/Panels/SteelWool");
+		Use("GetUpM10_SteelWool", "Mission10/Panels/Nabobess");
+	}
+
+	[Fact]
+	public void Mission10_SteelWoolMakesTheLadyKiss_HerPhotoOnTheAcWarmsTheRoom()
+	{
+		StartGame();
+		OpenLevel<Mission10>(MissionName.Mission10);
+		Mission10SteelWoolOnTheLady();
+		Wait(10.5f); // four kisses fly by
+		Tap("Mission10/Panels/Photo");
+		Use("GetUpM10_Nabobess", "Mission10/Panels/AC");
+		Wait(7); // 7 to 22 degrees
+		Tap("BedObject/Quilt");
+		Wait(2);
+		Won(MissionName.Mission10);
+	}
+
+	[Fact]
+	public void Mission10_Failures()
+	{
+		StartGame();
+		OpenLevel<Mission10>(MissionName.Mission10);
+		Tap("BedObject/Quilt");
+		FailedThenRestart(3);
+
+		Tap("Mission10/Panels/Remote");
+		Use("GetUpM1Remote", "Mission10/Panels/AC");
+		FailedThenRestart(6);
+
+		Tap("Mission10/Panels/Money");
+		Use("GetUpM4Money", "Mission10/Panels/Nabobess");
+		FailedThenRestart(7);
+
+		Mission10SteelWoolOnTheLady();
+		Wait(1);
+		Tap("Mission10/Panels/Kiss");
+		FailedThenRestart(4);
+
+		Mission10SteelWoolOnTheLady();
+		Wait(10.5f);
+		Tap("Mission10/Panels/Photo");
+		Use("GetUpM10_Nabobess", "BedObject/Quilt");
+		FailedThenRestart(5);
+	}
+
+	static void Mission11TapCrackle(int index)
+	{
+		for (int i = 0; i < 4; i++)
+			Tap("Mission11/Panels/TouchCrackle" + index);
+	}
+
+	static void Mission11OrderTakeOut()
+	{
+		Mission11TapCrackle(4); // the phone falls out of the fourth crack
+		Use("GetUpM5_Cellphone", "Mission11/Panels/PrimitiveMan");
+		Wait(5);
+		Tap("Mission11/Panels/TakeOut");
+	}
+
+	[Fact]
+	public void Mission11_PhoneFromTheCrack_CavemanOrdersTakeOut_EatingWakesHim()
+	{
+		StartGame();
+		OpenLevel<Mission11>(MissionName.Mission11);
+		Mission11OrderTakeOut();
+		Use("GetUpM11_TakeOut", "BedObject/Quilt");
+		Wait(6);
+		Won(MissionName.Mission11);
+	}
+
+	[Fact]
+	public void Mission11_Failures()
+	{
+		StartGame();
+		OpenLevel<Mission11>(MissionName.Mission11);
+		Tap("BedObject/Quilt");
+		FailedThenRestart(3);
+
+		Tap("Mission11/Panels/Rocks");
+		Use("GetUpM6Rock", "Mission11/Panels/PrimitiveMan");
+		FailedThenRestart(4);
+
+		Tap("Mission11/Panels/Barbecue");
+		Use("GetUpM11_Barbecue", "BedObject/Quilt");
+		FailedThenRestart(6);
+
+		Mission11TapCrackle(1);
+		FailedThenRestart(7);
+
+		Mission11TapCrackle(4);
+		Use("GetUpM5_Cellphone", "BedObject/Quilt");
+		FailedThenRestart(3);
+
+		Mission11OrderTakeOut();
+		Use("GetUpM11_TakeOut", "Mission11/Panels/PrimitiveMan");
 		FailedThenRestart(3);
 	}
 }

@@ -1,17 +1,22 @@
 // Missions 12 to 16 played through the host surface: per level the winning taps along its code's path (progress
 // saved, every hint's operation keys done), then its failure branches one after another (each restarted from the
 // result window); Next from Mission11 to Mission12; Mission16's last panel and its rating link.
+using System;
 using UnityEngine;
 using Xunit;
 
 public class Levels12to16Tests : SceneTest
 {
-	/// <summary>Taps the bag slot holding the item (slots share one name, so the slot takes the item's name first).</summary>
+	/// <summary>Taps the bag slot holding the item (slots share one name, so the slot takes the item's name for the
+	/// tap), once a new item has flown into the bag: the bag's flight, 1 s after a pickup, fails if the item is gone.</summary>
 	static void Select(string item)
 	{
+		Wait(1.5f);
 		Assert.True(WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).GetItem(item, out BagItem slot), "in bag: " + item);
+		string name = slot.gameObject.name;
 		slot.gameObject.name = item;
 		Tap("Window_Bag/Scroll/Viewport/Items/" + item + "/Trigger");
+		slot.gameObject.name = name;
 	}
 
 	static void Use(string item, string target)
@@ -31,16 +36,27 @@ public class Levels12to16Tests : SceneTest
 		Wait(4);
 	}
 
-	void NoExceptions() => Assert.DoesNotContain("Exception", Output.ToString().Substring(m_StartLog));
+	void NoExceptions()
+	{
+		string log = Output.ToString().Substring(m_StartLog);
+		int at = log.IndexOf("Exception");
+		Assert.True(at < 0, at < 0 ? "" : log.Substring(at, Math.Min(1500, log.Length - at)));
+	}
+
+	/// <summary>The winning path did every step the level's hints name.</summary>
+	static void HintKeysDone(MissionName level)
+	{
+		foreach (var tip in TipManager.Instance.GetNowMissionAllTipsInfo((int)level + 1))
+			foreach (var key in tip.Condition.Split(','))
+				Assert.True(GameDataManager.GetOpreationData(key), "hint " + tip.ID + " key " + key);
+	}
 
 	void Won(MissionName level)
 	{
 		NoExceptions();
 		Assert.Equal((int)level + 1, GameDataManager.LastMission);
 		Assert.True(Shows("Window_BackUI/SuccessPanel"));
-		foreach (var tip in TipManager.Instance.GetNowMissionAllTipsInfo((int)level + 1))
-			foreach (var key in tip.Condition.Split(','))
-				Assert.True(GameDataManager.GetOpreationData(key), "hint " + tip.ID + " key " + key);
+		HintKeysDone(level);
 	}
 
 	void FailedThenRestart(float seconds)
@@ -52,6 +68,28 @@ public class Levels12to16Tests : SceneTest
 		Tap("Window_BackUI/BtnRestart");
 		Wait(4);
 		Assert.False(Shows("Window_BackUI/FailedPanel"));
+	}
+
+	[Fact]
+	public void NextAfterMission11OpensMission12()
+	{
+		Play(MissionName.Mission11);
+		for (int i = 0; i < 4; i++)
+			Tap("Mission11/Panels/TouchCrackle4");
+		Use("GetUpM5_Cellphone", "Mission11/Panels/PrimitiveMan");
+		Wait(5);
+		Tap("Mission11/Panels/TakeOut");
+		Use("GetUpM11_TakeOut", "BedObject/Quilt");
+		Wait(6);
+		Assert.True(Shows("Window_BackUI/SuccessPanel"));
+
+		Tap("Window_BackUI/SuccessPanel/BtnNext");
+		Wait(4);
+		Assert.IsType<Mission12>(MissionManager.Instance.m_MissionNow);
+		Assert.True(Shows("Mission12/Panels/Sky/UFO"));
+		Assert.False(Shows("Mission11"));
+		Assert.False(Shows("Window_BackUI/SuccessPanel"));
+		NoExceptions();
 	}
 
 	[Fact]
@@ -112,7 +150,7 @@ public class Levels12to16Tests : SceneTest
 		Tap("Mission13/Panels/Broom");
 		Use("GetUpM13_Broom", "Mission13/Panels/StoatUp");
 		Wait(9);
-		Tap("BedObject/Quilt");
+		Tap("VerticalBedObject/Quilt");
 		Wait(2);
 		Won(MissionName.Mission13);
 	}
@@ -213,8 +251,9 @@ public class Levels12to16Tests : SceneTest
 		Tap("Mission16/Panels/Fan");
 		Tap("Mission16/Panels/PhotoCamera");
 		Use("GetUpM16_Fan", "Mission16/Panels/Woman");
-		// the boyfriend comes after 2 s; his cycle is 1.5 s, looking away from 1.2 s to 1.6 s of it
-		Wait(2 + 1.5f + 1.3f);
+		// the boyfriend comes 2 s after the fan, in cycles of 1.5 s, looking away from 1.2 s to 1.6 s of each:
+		// with the 1.5 s of selecting, the photo is taken 2.8 s into his coming
+		Wait(2 + 1.3f);
 		Use("GetUpM16_Camera", "Mission16/Panels/Woman");
 		Use("GetUpM16_Photograph", "BedObject/Quilt");
 		Wait(5.5f);
@@ -222,8 +261,7 @@ public class Levels12to16Tests : SceneTest
 		Assert.True(Shows("Window_BackUI/GameOverPanel"));
 		Assert.False(Shows("Window_BackUI/SuccessPanel"));
 		Assert.Equal(progress, GameDataManager.LastMission);
-		foreach (var tip in TipManager.Instance.GetNowMissionAllTipsInfo(16))
-			Assert.True(GameDataManager.GetOpreationData(tip.Condition), "hint " + tip.ID);
+		HintKeysDone(MissionName.Mission16);
 
 		Tap("Window_BackUI/GameOverPanel/BtnNext");
 		Assert.Contains("OpenURL: " + AppConst.LikeUrl, Output.ToString());
@@ -255,6 +293,7 @@ public class Levels12to16Tests : SceneTest
 		Tap("Mission16/Panels/Fan");
 		Tap("Mission16/Panels/PhotoCamera");
 		Use("GetUpM16_Fan", "Mission16/Panels/Woman");
+		Wait(2 + 1.3f);
 		Use("GetUpM16_Camera", "Mission16/Panels/Woman");
 		Use("GetUpM16_Photograph", "Mission16/Panels/AirConditioner");
 		FailedThenRestart(6);

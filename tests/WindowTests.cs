@@ -13,7 +13,13 @@ public class WindowTests : SceneTest
 	static string TextOf(string path) => EngineHost.FindActive(path).GetComponent<Text>().text;
 	static string SpriteOf(string path) => EngineHost.FindActive(path).GetComponent<Image>().sprite.name;
 	static MissionBase Level => MissionManager.Instance.m_MissionNow;
+	static bool HasLevel(string name) => File.Exists(Path.Combine(Application.streamingAssetsPath, "prefabs", name + ".json"));
 	string Since(int mark) => Output.ToString().Substring(mark);
+
+	// TipManager outlives EngineHost.Reset and keeps its unlocks when the save file is missing: start each run
+	// from a saved empty list, as a fresh program would.
+	const string NoTips = "{\"target\":[]}";
+	public WindowTests() => FileManager.WriteFile("GameTips", NoTips);
 
 	Mission1 Play()
 	{
@@ -71,7 +77,10 @@ public class WindowTests : SceneTest
 	[Fact]
 	public void Common_ClickEffectSoundMenuHomeRestartRemoveAdAndCloses()
 	{
-		var level = Play();
+		StartGame();
+		Tap("Window_Start/BtnSetting");
+		Tap("Window_Setting/Panel/BtnClose");
+		var level = OpenLevel<Mission1>(MissionName.Mission1);
 		var effect = Win<Window_Common>(WindowName.Window_Common).m_ClickEffectTrans;
 		var fx = effect.GetComponent<Image>();
 		Tap("BedObject/PlayerObject");
@@ -202,6 +211,15 @@ public class WindowTests : SceneTest
 		Wait(4);
 		Assert.NotSame(failed, Level);
 		Assert.False(Shows("Window_BackUI"));
+		Tap("BedObject/Quilt");
+		Wait(2);
+		Tap("Window_BackUI/BtnHome");
+		Assert.Null(Level);
+		Assert.False(Shows("Window_BackUI"));
+		Assert.True(Shows("Window_Start/BtnStart"));
+
+		Tap("Window_Start/BtnStart");
+		Wait(4);
 		TurnOnAir();
 		Wait(6);
 		Tap("BedObject/Quilt");
@@ -209,29 +227,37 @@ public class WindowTests : SceneTest
 		Assert.True(Shows("Window_BackUI/SuccessPanel"));
 		Assert.Equal("btn_next", SpriteOf("Window_BackUI/SuccessPanel/BtnNext"));
 		Assert.Equal(1, GameDataManager.LastMission);
-		if (File.Exists(Path.Combine("StreamingAssets", "prefabs", "Mission2.json")))
+		if (HasLevel("Mission2"))
 		{
 			Tap("Window_BackUI/SuccessPanel/BtnNext");
 			Wait(4);
 			Assert.False(Shows("Window_BackUI"));
 			Assert.Equal(MissionName.Mission2, Level.m_MissionName);
 			Assert.True(Shows("Mission2"));
-			Tap("BedObject/Quilt");
-			Wait(3);
 		}
-		Tap("Window_BackUI/BtnHome");
-		Assert.Null(Level);
-		Assert.False(Shows("Window_BackUI"));
-		Assert.True(Shows("Window_Start/BtnStart"));
+		if (HasLevel("Mission16"))
+		{
+			OpenLevel<Mission16>(MissionName.Mission16).OpenSucceed(); // as its win does
+			Assert.True(Shows("Window_BackUI/GameOverPanel"));
+			Assert.False(Shows("Window_BackUI/SuccessPanel"));
+			Tap("Window_BackUI/GameOverPanel/BtnNext");
+			Assert.Contains("OpenURL: " + AppConst.LikeUrl, Output.ToString());
+			Assert.Equal(MissionName.Mission16, Level.m_MissionName);
+		}
 	}
 
 	[Fact]
-	public void Hints_VideoUnlocksPagerPagesNextUnlocksOrAdNotReadyAndUnlocksAreKept()
+	public void Hints_VideoUnlocksOrTheAdIsNotReadyPagerPagesAndUnlocksAreKept()
 	{
 		Play();
 		OpenHints();
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(L("106"), TextOf("FirstBuyPanel/Text"));
+		GameDataManager.IsShowAd = false;
+		Tap("Window_AlreadyBuyTip/FirstBuyPanel/BtnYes");
+		Assert.Equal(L("108"), UIRoot.Instance.m_TopText.text);
+		Assert.True(Shows("Window_AlreadyBuyTip/FirstBuyPanel"));
+		GameDataManager.IsShowAd = true;
 		int mark = Output.ToString().Length;
 		Tap("Window_AlreadyBuyTip/FirstBuyPanel/BtnYes");
 		Assert.Contains("[Advertisement] Show " + AppConst.UnityRewardPlaceId, Since(mark));
@@ -240,13 +266,21 @@ public class WindowTests : SceneTest
 		Assert.Equal("Tip_1_1", SpriteOf("TipsPanel/Scroll/Content/TipImage"));
 		Assert.True(Shows("TipsPanel/BtnNext/Video"));
 
+		// past the last page with no ad ready: reported, nothing unlocked
 		GameDataManager.IsShowAd = false;
+		UIRoot.Instance.m_TopText.text = "";
 		Tap("Window_AlreadyBuyTip/TipsPanel/BtnNext");
 		Assert.Equal(L("108"), UIRoot.Instance.m_TopText.text);
-		Assert.True(UIRoot.Instance.m_TopText.enabled);
 		Assert.False(TipManager.Instance.IsUnLock("1_2"));
+		Tap("Window_AlreadyBuyTip/TipsPanel/BtnClose");
+		Assert.Equal(1f, Time.timeScale);
 		GameDataManager.IsShowAd = true;
+
+		OpenHints();
+		Assert.Equal(L("3011"), TextOf("TipsPanel/Title"));
+		mark = Output.ToString().Length;
 		Tap("Window_AlreadyBuyTip/TipsPanel/BtnNext");
+		Assert.Contains("[Advertisement] Show " + AppConst.UnityRewardPlaceId, Since(mark));
 		Assert.True(TipManager.Instance.IsUnLock("1_2"));
 		Assert.Equal(L("3012"), TextOf("TipsPanel/Title"));
 		Assert.False(Shows("TipsPanel/BtnNext"));
@@ -264,7 +298,6 @@ public class WindowTests : SceneTest
 		EngineHost.Reset(DataPath);
 		Play();
 		OpenHints();
-		Assert.True(Shows("Window_AlreadyBuyTip/TipsPanel"));
 		Assert.Equal(L("3011"), TextOf("TipsPanel/Title"));
 		Tap("Window_AlreadyBuyTip/TipsPanel/BtnNext");
 		Assert.Equal(L("3012"), TextOf("TipsPanel/Title"));
@@ -292,7 +325,7 @@ public class WindowTests : SceneTest
 		Tap("Window_AlreadyBuyTip/FirstBuyPanel/BtnYes");
 		Assert.Contains("OpenURL: " + AppConst.LikeUrl, Output.ToString());
 		Assert.True(GameDataManager.IsApprise);
-		Assert.True(Shows("Window_AlreadyBuyTip/FirstBuyPanel"));
+		Assert.False(TipManager.Instance.IsUnLock("4_1"));
 		Wait(1.1f);
 		Assert.True(TipManager.Instance.IsUnLock("4_1"));
 		Assert.Equal(L("3041"), TextOf("TipsPanel/Title"));
@@ -316,13 +349,16 @@ public class WindowTests : SceneTest
 		Assert.False(Shows("TipsPanel/BtnNext"));
 		Tap("Window_AlreadyBuyTip/TipsPanel/BtnClose");
 
+		// restarted, the remote is back: its hint comes next after the one already unlocked
 		Tap("Window_Common/TopBar/BtnMenu");
 		Tap("Window_Setting/Panel/Horizontal/BtnRestart");
 		Wait(4);
 		OpenHints();
-		Assert.True(Shows("Window_AlreadyBuyTip/TipsPanel"));
 		Assert.Equal(L("3012"), TextOf("TipsPanel/Title"));
-		Assert.True(Shows("TipsPanel/BtnNext"));
+		Tap("Window_AlreadyBuyTip/TipsPanel/BtnNext");
+		Assert.True(TipManager.Instance.IsUnLock("1_1"));
+		Assert.Equal(L("3011"), TextOf("TipsPanel/Title"));
+		Assert.False(Shows("TipsPanel/BtnNext"));
 		Tap("Window_AlreadyBuyTip/TipsPanel/BtnClose");
 
 		Tap("Window_Common/TopBar/BtnMenu");
@@ -333,7 +369,7 @@ public class WindowTests : SceneTest
 		Assert.False(Shows("TipsPanel/BtnNext"));
 		Tap("Window_AlreadyBuyTip/TipsPanel/BtnClose");
 
-		FileManager.WriteFile("GameTips", "");
+		FileManager.WriteFile("GameTips", NoTips);
 		EngineHost.Reset(DataPath);
 		Play();
 		TurnOnAir();

@@ -241,17 +241,23 @@ namespace UnityEngine
 		}
 
 		/// <summary>The topmost active object whose hierarchy path ends with the given path.</summary>
-		public static GameObject FindActive(string path)
+		public static GameObject FindActive(string path) => Find(path, false);
+
+		/// <summary>For a tap: the topmost match that a ray can hit, else the topmost match.</summary>
+		static GameObject Find(string path, bool hittable)
 		{
 			path = path.Trim('/');
-			GameObject best = null;
+			GameObject best = null, bestHit = null;
 			foreach (var go in AllSceneObjects())
 			{
 				if (!go.activeInHierarchy) continue;
 				var p = PathOf(go).Replace("(Clone)", "");
-				if (p == path || p.EndsWith("/" + path)) best = go;
+				if (p != path && !p.EndsWith("/" + path)) continue;
+				best = go;
+				var g = go.GetComponent<Graphic>();
+				if (g != null && g.enabled && g.raycastTarget) bestHit = go;
 			}
-			return best;
+			return hittable && bestHit != null ? bestHit : best;
 		}
 
 		static string Refusal(GameObject go, string path)
@@ -277,7 +283,7 @@ namespace UnityEngine
 		/// <summary>Taps an object: pointer down, up and click through its handlers; false with a line saying why when refused.</summary>
 		public static bool Tap(string path)
 		{
-			var go = FindActive(path);
+			var go = Find(path, true);
 			var why = Refusal(go, path);
 			if (why != null) { Console.WriteLine("tap refused: " + why); return false; }
 			Press(go);
@@ -302,7 +308,7 @@ namespace UnityEngine
 		/// <summary>Drags an object by a screen offset in steps: down, begin drag, drag steps, end drag, up.</summary>
 		public static bool Drag(string path, float dx, float dy, int steps = 10)
 		{
-			var go = FindActive(path);
+			var go = Find(path, true);
 			var why = Refusal(go, path);
 			if (why != null) { Console.WriteLine("drag refused: " + why); return false; }
 			Press(go);

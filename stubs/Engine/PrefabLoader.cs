@@ -65,7 +65,7 @@ namespace UnityEngine
 			List<(Component, JObject)> pending, bool asAsset)
 		{
 			var go = new GameObject((string)node["name"] ?? "GameObject", parent == null && !asAsset);
-			if (parent == null && asAsset) go.m_IsAsset = true;
+			go.m_IsAsset = asAsset;
 			go.m_ActiveSelf = (bool?)node["active"] ?? true;
 			if (parent != null) { go.transform.m_Parent = parent; parent.m_Children.Add(go.transform); }
 			paths[path] = go;

@@ -1,6 +1,7 @@
 // Stand-in for the Unity Ads SDK (namespace UnityEngine.Advertisements), as AdManager uses it. No ad service:
-// Initialize only marks the SDK ready, Show prints the placement and reports the ad watched to the end
-// (ShowResult.Finished), and the banner calls print what they would show or hide.
+// Initialize only marks the SDK ready, Show prints the placement, pauses and resumes the application as a
+// full-screen ad over the game does, and reports the ad watched to the end (ShowResult.Finished), and the banner
+// calls print what they would show or hide.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -30,6 +31,8 @@ namespace UnityEngine.Advertisements
 		public static void Show(string placementId, ShowOptions showOptions)
 		{
 			Debug.Log("[Advertisement] Show " + placementId);
+			EngineHost.PauseApp();
+			EngineHost.ResumeApp();
 			if (showOptions != null && showOptions.resultCallback != null)
 			{
 				showOptions.resultCallback(ShowResult.Finished);
