@@ -44,7 +44,7 @@ public class GetOrSetItem : OperationBase, IPointerClickHandler {
 
         if (m_DelayStart > 0) {
             CoroutineManager.Instance.DelayStart(m_DelayStart, SmoothHandle);
-            var go = MissionManager.Instance.m_MissionNow.GetType().GetMethod("Pro" + m_OperationName);
+            var go = MissionManager.Instance.m_MissionNow.GetType().GetMethod("Pre" + m_OperationName);
             if (go != null)
                 go.Invoke(MissionManager.Instance.m_MissionNow, null);
         } else {

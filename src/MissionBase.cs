@@ -197,7 +197,7 @@ public class MissionBase : MonoBehaviour
         // 关闭所有窗口
         MissionManager.Instance.CloseAllPop();
         // 清空背包
-        //X
+        m_bag.Clear();
         // 隐藏banner广告
         AdManager.Instance.HideBannerAd();
         UIRoot.Instance.isMissionBegin = false;

@@ -10,7 +10,7 @@ public abstract class OperationBase : MonoBehaviour
 
     public OperationBase()
     {
-        //X
+        MissionManagerEx.Instance.m_Operations.Add(this);
     }
 
     public abstract void Init();

@@ -331,6 +331,8 @@ public class Window_Bag : WindowBase
 		if (m_SelectedItem != null && ItemName.Equals(m_SelectedItem.m_Info.m_ItemName))
 		{
 			
+			m_SelectedItem.UnSelect();
+			m_SelectedItem = null;
 		}
 	}
 

@@ -233,10 +233,16 @@ namespace UnityEngine
 			=> s_Scheduled.Any(s => s.owner == owner && s.method == method);
 
 		// ---- the player's side ----
-		public static string PathOf(GameObject go)
+		/// <summary>The names from the root down; with numbered, the second and later of same-named siblings
+		/// are told apart as Name[2], Name[3], ... (as the screen printout shows them).</summary>
+		public static string PathOf(GameObject go, bool numbered = false)
 		{
 			var names = new List<string>();
-			for (var t = go.transform; t != null; t = t.m_Parent) names.Insert(0, t.name);
+			for (var t = go.transform; t != null; t = t.m_Parent)
+			{
+				int n = t.m_Parent == null ? 1 : t.m_Parent.m_Children.Take(t.GetSiblingIndex() + 1).Count(c => c.name == t.name);
+				names.Insert(0, numbered && n > 1 ? t.name + "[" + n + "]" : t.name);
+			}
 			return string.Join("/", names);
 		}
 
@@ -252,7 +258,8 @@ namespace UnityEngine
 			{
 				if (!go.activeInHierarchy) continue;
 				var p = PathOf(go).Replace("(Clone)", "");
-				if (p != path && !p.EndsWith("/" + path)) continue;
+				var numbered = PathOf(go, true).Replace("(Clone)", "");
+				if (p != path && !p.EndsWith("/" + path) && numbered != path && !numbered.EndsWith("/" + path)) continue;
 				best = go;
 				var g = go.GetComponent<Graphic>();
 				if (g != null && g.enabled && g.raycastTarget) bestHit = go;
@@ -355,7 +362,7 @@ namespace UnityEngine
 				if (!go.activeInHierarchy) continue;
 				var g = go.GetComponent<Graphic>();
 				if (g == null || !g.enabled || g.color.a <= 0f || g.rectTransform.sizeDelta.x * g.rectTransform.sizeDelta.y == 0f || g is Text t && string.IsNullOrEmpty(t.text)) continue;
-				sb.Append(PathOf(go));
+				sb.Append(PathOf(go, true));
 				if (g is Image img) sb.Append("  [").Append(img.sprite != null ? img.sprite.name : "-").Append("]");
 				if (g.color.a < 1f) sb.AppendFormat("  alpha {0:0.##}", g.color.a);
 				if (g is Text txt && !string.IsNullOrEmpty(txt.text)) sb.Append("  \"").Append(txt.text.Replace("\n", "\\n")).Append('"');
