@@ -35,6 +35,7 @@ public class CoreTests : SceneTest
 	[Fact]
 	public void TipManager_KeepsUnlockedHintsAcrossInits()
 	{
+		FileManager.WriteFile("GameTips", JsonUtility.ToJson(new Serialization<string>(new List<string>())));
 		TipManager.Instance.Init(Config());
 		Assert.Equal(new[] { "1_1", "1_2" }, TipManager.Instance.GetNowMissionAllTipsInfo(1).ConvertAll(t => t.ID));
 		Assert.Null(TipManager.Instance.GetNowMissionAllTipsInfo(3));

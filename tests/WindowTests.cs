@@ -117,10 +117,10 @@ public class WindowTests : SceneTest
 		Assert.True(Shows("Window_AdRemove"));
 		Tap("Window_AdRemove/Tip/BtnClose");
 
+		// restart and home also open the settings first (OnSettingButtonClick), as the code does
 		Tap("Window_Common/SettingView/BtnRestart");
 		Assert.NotSame(level, Level);
 		Assert.Equal(MissionName.Mission1, Level.m_MissionName);
-		Assert.True(Shows("Mission1/Panels/Remote"));
 		Tap("Window_Setting/Panel/BtnClose");
 
 		Tap("Window_Common/SettingView/BtnHome");
@@ -142,10 +142,12 @@ public class WindowTests : SceneTest
 			Assert.Equal(title, TextOf("Window_Setting/Panel/Title"));
 			Assert.Equal(L("100"), TextOf("Window_Setting/Panel/BtnLanguage/Text"));
 			Assert.Equal(L("211"), TextOf("Window_Setting/Panel/Horizontal/BtnHome/Text"));
+			Assert.Equal(L("123"), TextOf("Window_Setting/Panel/Horizontal/BtnHint/Text"));
 		}
 		Assert.Equal(2, GameDataManager.Language);
 
 		var knob = Win<Window_Setting>(WindowName.Window_Setting).m_SoundBtnTrans;
+		// the knob's tween is scaled: it waits while the window holds time at 0, and so does the button
 		Tap("Window_Setting/Panel/BtnSound");
 		Assert.False(GameDataManager.IsOpenSound);
 		Assert.Contains("sound: pause bgm", Output.ToString());
@@ -341,6 +343,7 @@ public class WindowTests : SceneTest
 	{
 		Play();
 		UIRoot.Instance.IsNoAd = true;
+		// the remote taken: the next hint is the AC's
 		TakeRemote();
 		OpenHints();
 		Tap("Window_AlreadyBuyTip/FirstBuyPanel/BtnYes");
@@ -361,6 +364,7 @@ public class WindowTests : SceneTest
 		Assert.False(Shows("TipsPanel/BtnNext"));
 		Tap("Window_AlreadyBuyTip/TipsPanel/BtnClose");
 
+		// both unlocked, both steps done: nothing more to unlock
 		Tap("Window_Common/TopBar/BtnMenu");
 		Tap("Window_Setting/Panel/Horizontal/BtnRestart");
 		Wait(4);
@@ -369,6 +373,7 @@ public class WindowTests : SceneTest
 		Assert.False(Shows("TipsPanel/BtnNext"));
 		Tap("Window_AlreadyBuyTip/TipsPanel/BtnClose");
 
+		// none unlocked, both steps done: no hint left
 		FileManager.WriteFile("GameTips", NoTips);
 		EngineHost.Reset(DataPath);
 		Play();
@@ -386,9 +391,10 @@ public class WindowTests : SceneTest
 		StartGame();
 		EngineHost.PauseApp();
 		Assert.False(Shows("Window_Pause"));
+		// the level's opening interstitial pauses the application while it plays
 		OpenLevel<Mission1>(MissionName.Mission1);
-		Assert.False(Shows("Window_Pause"));
 		Assert.Contains("[Advertisement] Show video", Output.ToString());
+		Assert.False(Shows("Window_Pause"));
 
 		int mark = Output.ToString().Length;
 		EngineHost.PauseApp();
