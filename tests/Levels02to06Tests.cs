@@ -5,43 +5,6 @@ using Xunit;
 
 public class Levels02to06Tests : SceneTest
 {
-	/// <summary>Taps the bag slot holding the item (slots share one name, so the slot is named for the tap).</summary>
-	static void Select(string item)
-	{
-		Assert.True(WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).GetItem(item, out BagItem slot), "in bag: " + item);
-		string name = slot.gameObject.name;
-		slot.gameObject.name = item;
-		Tap("Window_Bag/Scroll/Viewport/Items/" + item + "/Trigger");
-		slot.gameObject.name = name;
-	}
-
-	void NoExceptions()
-	{
-		string o = "\n" + Output.ToString();
-		int i = o.IndexOf("\nException: ");
-		Assert.True(i < 0, i < 0 ? "" : o.Substring(i, System.Math.Min(1500, o.Length - i)));
-	}
-
-	/// <summary>Progress saved, the success panel up, and every hint of the level done by the winning path.</summary>
-	void Won(MissionName level)
-	{
-		NoExceptions();
-		Assert.Equal((int)level + 1, GameDataManager.LastMission);
-		Assert.True(Shows("Window_BackUI/SuccessPanel"));
-		foreach (var tip in TipManager.Instance.GetNowMissionAllTipsInfo((int)level + 1))
-			Assert.All(tip.Condition.Split(','), key => Assert.True(GameDataManager.GetOpreationData(key), tip.ID + ": " + key));
-	}
-
-	void Failed()
-	{
-		NoExceptions();
-		Assert.True(Shows("Window_BackUI/FailedPanel"));
-		Assert.False(Shows("Window_BackUI/SuccessPanel"));
-		Tap("Window_BackUI/BtnRestart");
-		Wait(4);
-		Assert.False(Shows("Window_BackUI/FailedPanel"));
-	}
-
 	[Fact]
 	public void Mission2_RemoteThenChiliInTheAirWins()
 	{
@@ -68,14 +31,14 @@ public class Levels02to06Tests : SceneTest
 		OpenLevel<Mission2>(MissionName.Mission2);
 		Tap("BedObject/Quilt");
 		Wait(2);
-		Failed();
+		FailedThenRestart();
 
 		Tap("Mission2/Panels/Chili");
 		Wait(1);
 		Select("GetUpM2Chili");
 		Tap("BedObject/Quilt");
 		Wait(4);
-		Failed();
+		FailedThenRestart();
 	}
 
 	[Fact]
@@ -106,21 +69,21 @@ public class Levels02to06Tests : SceneTest
 		OpenLevel<Mission3>(MissionName.Mission3);
 		Tap("VerticalBedObject/Quilt");
 		Wait(2);
-		Failed();
+		FailedThenRestart();
 
 		Tap("Mission3/Panels/Phone");
 		Tap("PhonePop/Screen/BtnCallGirl");
 		Wait(10);
-		Failed();
+		FailedThenRestart();
 
 		Tap("Mission3/Panels/Phone");
 		Tap("PhonePop/Screen/BtnCall911");
 		Wait(6);
-		Failed();
+		FailedThenRestart();
 
 		Tap("Mission3/Front/RightQuilt");
 		Wait(4);
-		Failed();
+		FailedThenRestart();
 	}
 
 	[Fact]
@@ -156,7 +119,7 @@ public class Levels02to06Tests : SceneTest
 		OpenLevel<Mission4>(MissionName.Mission4);
 		Tap("VerticalBedObject/Quilt");
 		Wait(2);
-		Failed();
+		FailedThenRestart();
 
 		foreach (var target in new[] { "Scuttle", "Window/Attacker", "Stove" })
 		{
@@ -165,7 +128,7 @@ public class Levels02to06Tests : SceneTest
 			Select("GetUpM4Stick");
 			Tap("Mission4/Panels/" + target);
 			Wait(7);
-			Failed();
+			FailedThenRestart();
 		}
 
 		Tap("Mission4/Panels/Money");
@@ -173,7 +136,7 @@ public class Levels02to06Tests : SceneTest
 		Select("GetUpM4Money");
 		Tap("Mission4/Panels/Stove");
 		Wait(5);
-		Failed();
+		FailedThenRestart();
 	}
 
 	/// <summary>Mission5 up to the cooking cup: phone and noodles taken (and the gloves from the web), kettle boiled, water poured.</summary>
@@ -217,7 +180,7 @@ public class Levels02to06Tests : SceneTest
 		OpenLevel<Mission5>(MissionName.Mission5);
 		Tap("BedObject/Quilt");
 		Wait(2);
-		Failed();
+		FailedThenRestart();
 
 		foreach (var (pickup, item, target) in new[] { ("Chili", "GetUpM2Chili", "BedObject/Quilt"),
 			("Phone", "GetUpM5_Cellphone", "BedObject/Quilt"), ("Chili", "GetUpM2Chili", "Mission5/Panels/AC") })
@@ -227,27 +190,27 @@ public class Levels02to06Tests : SceneTest
 			Select(item);
 			Tap(target);
 			Wait(5);
-			Failed();
+			FailedThenRestart();
 		}
 
 		Tap("Mission5/Panels/Web");
 		Wait(6);
-		Failed();
+		FailedThenRestart();
 
 		Tap("Mission5/Panels/Socket");
 		Wait(7);
-		Failed();
+		FailedThenRestart();
 
 		CookNoodles(false);
 		Tap("Mission5/Panels/Cup/Cooking");
 		Wait(8);
-		Failed();
+		FailedThenRestart();
 
 		CookNoodles(true);
 		Select("GetUpM5_Gloves");
 		Tap("Mission5/Panels/Cup/Cooking");
 		Wait(10);
-		Failed();
+		FailedThenRestart();
 	}
 
 	static void HitCaveman(int times)
@@ -285,11 +248,11 @@ public class Levels02to06Tests : SceneTest
 		OpenLevel<Mission6>(MissionName.Mission6);
 		Tap("BedObject/Quilt");
 		Wait(2);
-		Failed();
+		FailedThenRestart();
 
 		HitCaveman(4);
 		Wait(1);
-		Failed();
+		FailedThenRestart();
 
 		foreach (var target in new[] { "Bonfire", "CoatHanger" })
 		{
@@ -299,7 +262,7 @@ public class Levels02to06Tests : SceneTest
 			Select("GetUpM6Fire");
 			Tap("Mission6/Panels/" + target);
 			Wait(7);
-			Failed();
+			FailedThenRestart();
 		}
 	}
 

@@ -5,46 +5,12 @@ using Xunit;
 
 public class Levels07to11Tests : SceneTest
 {
-	/// <summary>Once a new item has flown into the bag (1 s after a pickup), taps the bag slot holding the item (slots
-	/// share one name, so the slot takes the item's name for the tap), then the target.</summary>
+	/// <summary>Once a new item has flown into the bag (1 s after a pickup), selects it and taps the target.</summary>
 	static void Use(string item, string target)
 	{
 		Wait(1);
-		Assert.True(WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).GetItem(item, out BagItem slot), "in bag: " + item);
-		string name = slot.gameObject.name;
-		slot.gameObject.name = item;
-		Tap("Window_Bag/Scroll/Viewport/Items/" + item + "/Trigger");
-		slot.gameObject.name = name;
+		Select(item);
 		Tap(target);
-	}
-
-	void NoExceptions()
-	{
-		string log = "\n" + Output;
-		int at = log.IndexOf("\nException: ");
-		Assert.True(at < 0, at < 0 ? "" : log.Substring(at, System.Math.Min(1500, log.Length - at)));
-	}
-
-	void Won(MissionName level)
-	{
-		NoExceptions();
-		Assert.Equal((int)level + 1, GameDataManager.LastMission);
-		Assert.True(Shows("Window_BackUI/SuccessPanel"));
-		foreach (var tip in TipManager.Instance.GetNowMissionAllTipsInfo((int)level + 1))
-			foreach (var key in tip.Condition.Split(','))
-				Assert.True(GameDataManager.GetOpreationData(key), "hint " + tip.ID + " key " + key);
-	}
-
-	/// <summary>Waits for the failure panel, then restarts the level from it.</summary>
-	void FailedThenRestart(float seconds)
-	{
-		Wait(seconds);
-		NoExceptions();
-		Assert.True(Shows("Window_BackUI/FailedPanel"));
-		Assert.False(Shows("Window_BackUI/SuccessPanel"));
-		Tap("Window_BackUI/BtnRestart");
-		Wait(4);
-		Assert.False(Shows("Window_BackUI/FailedPanel"));
 	}
 
 	[Fact]

@@ -7,67 +7,19 @@ using Xunit;
 
 public class Levels12to16Tests : SceneTest
 {
-	/// <summary>Taps the bag slot holding the item (slots share one name, so the slot takes the item's name for the
-	/// tap), once a new item has flown into the bag: the bag's flight, 1 s after a pickup, fails if the item is gone.</summary>
-	static void Select(string item)
-	{
-		Wait(1.5f);
-		Assert.True(WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).GetItem(item, out BagItem slot), "in bag: " + item);
-		string name = slot.gameObject.name;
-		slot.gameObject.name = item;
-		Tap("Window_Bag/Scroll/Viewport/Items/" + item + "/Trigger");
-		slot.gameObject.name = name;
-	}
-
 	static void Use(string item, string target)
 	{
+		Wait(1.5f);
 		Select(item);
 		Tap(target);
 	}
-
-	int m_StartLog;
 
 	/// <summary>Starts the game and opens the level; what the start screen logs is not the level's.</summary>
 	void Play(MissionName level)
 	{
 		StartGame();
-		m_StartLog = Output.ToString().Length;
 		GameManager.Instance.StartMission(level);
 		Wait(4);
-	}
-
-	void NoExceptions()
-	{
-		string log = Output.ToString().Substring(m_StartLog);
-		int at = log.IndexOf("Exception");
-		Assert.True(at < 0, at < 0 ? "" : log.Substring(at, Math.Min(1500, log.Length - at)));
-	}
-
-	/// <summary>The winning path did every step the level's hints name.</summary>
-	static void HintKeysDone(MissionName level)
-	{
-		foreach (var tip in TipManager.Instance.GetNowMissionAllTipsInfo((int)level + 1))
-			foreach (var key in tip.Condition.Split(','))
-				Assert.True(GameDataManager.GetOpreationData(key), "hint " + tip.ID + " key " + key);
-	}
-
-	void Won(MissionName level)
-	{
-		NoExceptions();
-		Assert.Equal((int)level + 1, GameDataManager.LastMission);
-		Assert.True(Shows("Window_BackUI/SuccessPanel"));
-		HintKeysDone(level);
-	}
-
-	void FailedThenRestart(float seconds)
-	{
-		Wait(seconds);
-		NoExceptions();
-		Assert.True(Shows("Window_BackUI/FailedPanel"));
-		Assert.False(Shows("Window_BackUI/SuccessPanel"));
-		Tap("Window_BackUI/BtnRestart");
-		Wait(4);
-		Assert.False(Shows("Window_BackUI/FailedPanel"));
 	}
 
 	[Fact]

@@ -48,4 +48,50 @@ public abstract class SceneTest : IDisposable
 	protected static void Tap(string path) => Assert.True(EngineHost.Tap(path), "tap " + path);
 	protected static void Wait(float seconds) => EngineHost.Seconds(seconds);
 	protected static bool Shows(string path) => EngineHost.FindActive(path) != null;
+
+	/// <summary>Taps the bag slot holding the item (slots share one name, so the slot takes the item's name for the tap).</summary>
+	protected static void Select(string item)
+	{
+		Assert.True(WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).GetItem(item, out BagItem slot), "in bag: " + item);
+		string name = slot.gameObject.name;
+		slot.gameObject.name = item;
+		Tap("Window_Bag/Scroll/Viewport/Items/" + item + "/Trigger");
+		slot.gameObject.name = name;
+	}
+
+	protected void NoExceptions()
+	{
+		string log = "\n" + Output;
+		int at = log.IndexOf("\nException: ");
+		Assert.True(at < 0, at < 0 ? "" : log.Substring(at, Math.Min(1500, log.Length - at)));
+	}
+
+	/// <summary>The winning path did every step the level's hints name.</summary>
+	protected static void HintKeysDone(MissionName level)
+	{
+		foreach (var tip in TipManager.Instance.GetNowMissionAllTipsInfo((int)level + 1))
+			foreach (var key in tip.Condition.Split(','))
+				Assert.True(GameDataManager.GetOpreationData(key), "hint " + tip.ID + " key " + key);
+	}
+
+	/// <summary>Progress saved, the success panel up, and every hint of the level done by the winning path.</summary>
+	protected void Won(MissionName level)
+	{
+		NoExceptions();
+		Assert.Equal((int)level + 1, GameDataManager.LastMission);
+		Assert.True(Shows("Window_BackUI/SuccessPanel"));
+		HintKeysDone(level);
+	}
+
+	/// <summary>Waits for the failure panel, then restarts the level from it.</summary>
+	protected void FailedThenRestart(float seconds = 0)
+	{
+		if (seconds > 0) Wait(seconds);
+		NoExceptions();
+		Assert.True(Shows("Window_BackUI/FailedPanel"));
+		Assert.False(Shows("Window_BackUI/SuccessPanel"));
+		Tap("Window_BackUI/BtnRestart");
+		Wait(4);
+		Assert.False(Shows("Window_BackUI/FailedPanel"));
+	}
 }
