@@ -45,7 +45,6 @@ namespace UnityEngine
 			return asset;
 		}
 		public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object => new AssetBundleRequest { asset = LoadAsset<T>(name) };
-		public void Unload(bool unloadAllLoadedObjects) => m_Loaded.Clear();
 	}
 
 	public class AssetBundleCreateRequest : AsyncOperation { public AssetBundle assetBundle { get; internal set; } }
@@ -59,13 +58,13 @@ namespace UnityEngine
 		public override string ToString() => text;
 	}
 
+	public enum TextureFormat { RGBA32 = 4 }
+
 	public class Texture : Object
 	{
 		public virtual int width { get; protected set; }
 		public virtual int height { get; protected set; }
 	}
-
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
 	/// <summary>A texture of transparent pixels that keeps what is written to it.</summary>
 	public class Texture2D : Texture
@@ -84,7 +83,6 @@ namespace UnityEngine
 		public Rect rect { get; private set; }
 		public Rect textureRect => rect;
 		internal static Sprite Blank(string name) => new Sprite { name = name, texture = new Texture2D(100, 100) { name = name }, rect = new Rect(0, 0, 100, 100) };
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture.name, texture = texture, rect = rect };
 	}
 
 	public class Material : Object
@@ -101,8 +99,6 @@ namespace UnityEngine
 
 	public class AudioListener : Behaviour
 	{
-		public static float volume { get; set; } = 1f;
-		public static bool pause { get; set; }
 	}
 
 	public class AudioSource : Behaviour
@@ -111,13 +107,11 @@ namespace UnityEngine
 		public bool loop { get; set; }
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
-		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
 		public bool isPlaying { get; private set; }
 		static string Name(AudioClip c) => c == null ? "(no clip)" : c.name;
 		public void Play() { isPlaying = clip != null; Console.WriteLine("sound: play " + Name(clip) + (loop ? " (loop)" : "")); }
 		public void Pause() { isPlaying = false; Console.WriteLine("sound: pause " + Name(clip)); }
-		public void UnPause() { isPlaying = clip != null; Console.WriteLine("sound: resume " + Name(clip)); }
 		public void Stop() { isPlaying = false; Console.WriteLine("sound: stop " + Name(clip)); }
 		public void PlayOneShot(AudioClip c) => Console.WriteLine("sound: one shot " + Name(c));
 		public void PlayOneShot(AudioClip c, float volumeScale) => PlayOneShot(c);

@@ -35,7 +35,6 @@ namespace UnityEngine
 			if (t > 0f) EngineHost.Schedule(Time.time + t, () => Destroy(obj));
 			else EngineHost.s_PendingDestroy.Add(obj);
 		}
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) EngineHost.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -62,16 +61,7 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			foreach (var go in EngineHost.AllSceneObjects())
-			{
-				if (typeof(GameObject) == typeof(T)) return go as T;
-				var c = go.GetComponent(typeof(T));
-				if (c != null) return c as T;
-			}
-			return null;
-		}
+
 	}
 
 	public sealed class GameObject : Object
@@ -238,7 +228,6 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_Stopped = true; }
 		public void StopCoroutine(IEnumerator routine) => EngineHost.StopCoroutines(this, routine);
-		public void StopAllCoroutines() => EngineHost.StopCoroutines(this, null);
 		public void Invoke(string methodName, float time) => EngineHost.Schedule(Time.time + time, () =>
 		{
 			if (this) GameObject.FindMethod(GetType(), methodName).Invoke(this, null);
@@ -262,7 +251,6 @@ namespace UnityEngine
 			set => m_LocalPosition = m_Parent == null ? value : value - m_Parent.position;
 		}
 		public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
-		public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
 		public Vector3 localEulerAngles { get => m_LocalEuler; set => m_LocalEuler = value; }
 		public Vector3 eulerAngles
 		{
@@ -299,18 +287,8 @@ namespace UnityEngine
 			m_Parent.m_Children.Remove(this);
 			m_Parent.m_Children.Add(this);
 		}
-		public void SetAsFirstSibling()
-		{
-			if (m_Parent == null) return;
-			m_Parent.m_Children.Remove(this);
-			m_Parent.m_Children.Insert(0, this);
-		}
-		public void SetSiblingIndex(int index)
-		{
-			if (m_Parent == null) return;
-			m_Parent.m_Children.Remove(this);
-			m_Parent.m_Children.Insert(Math.Min(Math.Max(index, 0), m_Parent.m_Children.Count), this);
-		}
+
+
 
 		/// <summary>Finds a child by name or by a path of names, inactive ones included.</summary>
 		public Transform Find(string path)
@@ -336,8 +314,6 @@ namespace UnityEngine
 		}
 		public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
 		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
 		public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
 	}
 

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static float unscaledTime => realtimeSinceStartup;
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
 		internal static int FrameRate => Application.targetFrameRate > 0 ? Application.targetFrameRate : 30;
@@ -93,7 +92,6 @@ namespace UnityEngine
 		public static void Log(object message) => Write(message, LogType.Log);
 		public static void LogWarning(object message) => Write(message, LogType.Warning);
 		public static void LogError(object message) => Write(message, LogType.Error);
-		public static void LogFormat(string format, params object[] args) => Write(string.Format(format, args), LogType.Log);
 		public static void LogException(Exception e) => Write(e, LogType.Exception);
 	}
 
@@ -136,9 +134,7 @@ namespace UnityEngine
 		internal static bool s_ButtonDown, s_ButtonUp, s_ButtonHeld;
 		public static Vector3 mousePosition { get; internal set; }
 		public static bool GetMouseButtonDown(int button) => button == 0 && s_ButtonDown;
-		public static bool GetMouseButtonUp(int button) => button == 0 && s_ButtonUp;
 		public static bool GetMouseButton(int button) => button == 0 && (s_ButtonDown || s_ButtonHeld);
-		public static int touchCount => s_ButtonDown || s_ButtonHeld ? 1 : 0;
 	}
 
 	/// <summary>Screen points and world points are the same in the stand-in.</summary>
@@ -157,7 +153,6 @@ namespace UnityEngine
 			}
 		}
 		public Vector3 ScreenToWorldPoint(Vector3 p) => p;
-		public Vector3 WorldToScreenPoint(Vector3 p) => p;
 	}
 
 	public class YieldInstruction { }
@@ -167,7 +162,6 @@ namespace UnityEngine
 		internal float m_Until;
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
-	public class WaitForEndOfFrame : YieldInstruction { }
 	public abstract class CustomYieldInstruction : System.Collections.IEnumerator
 	{
 		public abstract bool keepWaiting { get; }
@@ -179,7 +173,6 @@ namespace UnityEngine
 	{
 		internal int m_DoneFrame;
 		public bool isDone => Time.frameCount >= m_DoneFrame;
-		public float progress => isDone ? 1f : 0f;
 		internal AsyncOperation() { m_DoneFrame = Time.frameCount + 1; }
 	}
 
@@ -190,13 +183,10 @@ namespace UnityEngine
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
 	public interface ISerializationCallbackReceiver
 	{
 		void OnBeforeSerialize();

@@ -8,14 +8,11 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 	public class Canvas : Behaviour
 	{
-		public RenderMode renderMode { get; set; } = RenderMode.ScreenSpaceCamera;
 		Camera m_Camera;
 		/// <summary>The scene's camera unless one is set (a prefab cannot name the scene's objects).</summary>
 		public Camera worldCamera { get => m_Camera ?? Camera.main; set => m_Camera = value; }
-		public int sortingOrder { get; set; }
 	}
 }
 
@@ -52,12 +49,7 @@ namespace UnityEngine.UI
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
 		public Sprite sprite { get; set; }
-		public Sprite overrideSprite { get => sprite; set => sprite = value; }
-		public Type type { get; set; }
-		public float fillAmount { get; set; } = 1f;
-		public bool preserveAspect { get; set; }
 		public override void SetNativeSize()
 		{
 			if (sprite != null) rectTransform.sizeDelta = sprite.rect.size;
@@ -70,7 +62,6 @@ namespace UnityEngine.UI
 		public string text { get => m_Text; set => m_Text = value; }
 		public int fontSize { get; set; } = 14;
 		public float lineSpacing { get; set; } = 1f;
-		public TextAnchor alignment { get; set; }
 		/// <summary>Estimated: about half the font size a character, the longest line.</summary>
 		public float preferredWidth
 		{
@@ -87,7 +78,6 @@ namespace UnityEngine.UI
 	public class Selectable : UIBehaviour
 	{
 		public bool interactable { get; set; } = true;
-		public Graphic targetGraphic { get; set; }
 	}
 
 	public class Button : Selectable, IPointerClickHandler
@@ -113,8 +103,6 @@ namespace UnityEngine.UI
 		public RectTransform content { get; set; }
 		public bool horizontal { get; set; } = true;
 		public bool vertical { get; set; } = true;
-		public Vector2 normalizedPosition { get; set; }
-		public float horizontalNormalizedPosition { get; set; }
 	}
 
 	public abstract class LayoutGroup : UIBehaviour { }
@@ -123,10 +111,8 @@ namespace UnityEngine.UI
 		public float spacing { get; set; }
 	}
 	public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-	public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
 
 	public class RectMask2D : UIBehaviour { }
-	public class Mask : UIBehaviour { }
 
 	public class CanvasScaler : UIBehaviour
 	{
@@ -136,8 +122,6 @@ namespace UnityEngine.UI
 
 	public class AspectRatioFitter : UIBehaviour
 	{
-		public enum AspectMode { None, WidthControlsHeight, HeightControlsWidth, FitInParent, EnvelopeParent }
-		public AspectMode aspectMode { get; set; }
 		public float aspectRatio { get; set; } = 1f;
 	}
 
@@ -159,9 +143,4 @@ namespace UnityEngine.UI
 				}
 		}
 	}
-}
-
-namespace UnityEngine
-{
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 }
