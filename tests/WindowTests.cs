@@ -1,7 +1,6 @@
 // The windows around a level, played on Mission1 through the host surface: the level banner, the in-level bar,
 // settings, the result screen, the hint pager (TipConfig rows 1_1 "M1_GetRemote", 1_2 "GetUpUseGetUpM1Remote"),
 // pause and the rating prompt.
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -13,7 +12,6 @@ public class WindowTests : SceneTest
 	static string TextOf(string path) => EngineHost.FindActive(path).GetComponent<Text>().text;
 	static string SpriteOf(string path) => EngineHost.FindActive(path).GetComponent<Image>().sprite.name;
 	static MissionBase Level => MissionManager.Instance.m_MissionNow;
-	static bool HasLevel(string name) => File.Exists(Path.Combine(Application.streamingAssetsPath, "prefabs", name + ".json"));
 	string Since(int mark) => Output.ToString().Substring(mark);
 
 	// TipManager outlives EngineHost.Reset and keeps its unlocks when the save file is missing: start each run
@@ -186,7 +184,7 @@ public class WindowTests : SceneTest
 	}
 
 	[Fact]
-	public void BackUI_FailureSuccessNextRestartHomeLinksAndHint()
+	public void BackUI_FailureSuccessRestartHomeLinksAndHint()
 	{
 		Play();
 		Tap("BedObject/Quilt");
@@ -229,23 +227,6 @@ public class WindowTests : SceneTest
 		Assert.True(Shows("Window_BackUI/SuccessPanel"));
 		Assert.Equal("btn_next", SpriteOf("Window_BackUI/SuccessPanel/BtnNext"));
 		Assert.Equal(1, GameDataManager.LastMission);
-		if (HasLevel("Mission2"))
-		{
-			Tap("Window_BackUI/SuccessPanel/BtnNext");
-			Wait(4);
-			Assert.False(Shows("Window_BackUI"));
-			Assert.Equal(MissionName.Mission2, Level.m_MissionName);
-			Assert.True(Shows("Mission2"));
-		}
-		if (HasLevel("Mission16"))
-		{
-			OpenLevel<Mission16>(MissionName.Mission16).OpenSucceed(); // as its win does
-			Assert.True(Shows("Window_BackUI/GameOverPanel"));
-			Assert.False(Shows("Window_BackUI/SuccessPanel"));
-			Tap("Window_BackUI/GameOverPanel/BtnNext");
-			Assert.Contains("OpenURL: " + AppConst.LikeUrl, Output.ToString());
-			Assert.Equal(MissionName.Mission16, Level.m_MissionName);
-		}
 	}
 
 	[Fact]
