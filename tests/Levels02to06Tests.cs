@@ -270,16 +270,8 @@ public class Levels02to06Tests : SceneTest
 	public void NextFromMission1OpensMission2()
 	{
 		StartGame();
-		OpenLevel<Mission1>(MissionName.Mission1);
-		Tap("Mission1/Panels/Remote");
+		OpenLevel<Mission1>(MissionName.Mission1).OpenSucceed();
 		Wait(1);
-		Select("GetUpM1Remote");
-		Tap("Mission1/Panels/AC");
-		Wait(7);
-		Tap("BedObject/Quilt");
-		Wait(2);
-		Won(MissionName.Mission1);
-
 		Tap("Window_BackUI/SuccessPanel/BtnNext");
 		Wait(4);
 		Assert.False(Shows("Window_BackUI/SuccessPanel"));

@@ -26,15 +26,8 @@ public class Levels12to16Tests : SceneTest
 	public void NextAfterMission11OpensMission12()
 	{
 		Play(MissionName.Mission11);
-		for (int i = 0; i < 4; i++)
-			Tap("Mission11/Panels/TouchCrackle4");
-		Use("GetUpM5_Cellphone", "Mission11/Panels/PrimitiveMan");
-		Wait(5);
-		Tap("Mission11/Panels/TakeOut");
-		Use("GetUpM11_TakeOut", "BedObject/Quilt");
-		Wait(6);
-		Assert.True(Shows("Window_BackUI/SuccessPanel"));
-
+		MissionManager.Instance.m_MissionNow.OpenSucceed();
+		Wait(1);
 		Tap("Window_BackUI/SuccessPanel/BtnNext");
 		Wait(4);
 		Assert.IsType<Mission12>(MissionManager.Instance.m_MissionNow);
