@@ -267,17 +267,5 @@ public class Levels02to06Tests : SceneTest
 	}
 
 	[Fact]
-	public void NextFromMission1OpensMission2()
-	{
-		StartGame();
-		OpenLevel<Mission1>(MissionName.Mission1).OpenSucceed();
-		Wait(1);
-		Tap("Window_BackUI/SuccessPanel/BtnNext");
-		Wait(4);
-		Assert.False(Shows("Window_BackUI/SuccessPanel"));
-		Assert.False(Shows("Mission1"));
-		Assert.Equal(MissionName.Mission2, MissionManager.Instance.m_MissionNow.m_MissionName);
-		Assert.True(Shows("Mission2/Panels/AC"));
-		Assert.True(Shows("BedObject/Quilt"));
-	}
+	public void NextFromMission1OpensMission2() => NextOpens(MissionName.Mission1, "Mission2/Panels/AC", "BedObject/Quilt");
 }

@@ -14,20 +14,7 @@ public class Levels07to11Tests : SceneTest
 	}
 
 	[Fact]
-	public void NextAfterMission6OpensMission7()
-	{
-		StartGame();
-		OpenLevel<Mission6>(MissionName.Mission6).OpenSucceed();
-		Wait(1);
-		Tap("Window_BackUI/SuccessPanel/BtnNext");
-		Wait(4);
-		Assert.IsType<Mission7>(MissionManager.Instance.m_MissionNow);
-		Assert.True(Shows("Mission7/Panels/Window"));
-		Assert.True(Shows("BedObject/Quilt"));
-		Assert.False(Shows("Mission6"));
-		Assert.False(Shows("Window_BackUI/SuccessPanel"));
-		NoExceptions();
-	}
+	public void NextAfterMission6OpensMission7() => NextOpens(MissionName.Mission6, "Mission7/Panels/Window", "BedObject/Quilt");
 
 	[Fact]
 	public void Mission7_SocksAndWindowBringSanta_ZKeepsHimCalm_TheBottleWins()

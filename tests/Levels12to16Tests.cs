@@ -23,19 +23,7 @@ public class Levels12to16Tests : SceneTest
 	}
 
 	[Fact]
-	public void NextAfterMission11OpensMission12()
-	{
-		Play(MissionName.Mission11);
-		MissionManager.Instance.m_MissionNow.OpenSucceed();
-		Wait(1);
-		Tap("Window_BackUI/SuccessPanel/BtnNext");
-		Wait(4);
-		Assert.IsType<Mission12>(MissionManager.Instance.m_MissionNow);
-		Assert.True(Shows("Mission12/Panels/Sky/UFO"));
-		Assert.False(Shows("Mission11"));
-		Assert.False(Shows("Window_BackUI/SuccessPanel"));
-		NoExceptions();
-	}
+	public void NextAfterMission11OpensMission12() => NextOpens(MissionName.Mission11, "Mission12/Panels/Sky/UFO");
 
 	[Fact]
 	public void Mission12_LightOffCatchTheUfoAndRideIt()

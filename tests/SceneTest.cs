@@ -94,4 +94,19 @@ public abstract class SceneTest : IDisposable
 		Wait(4);
 		Assert.False(Shows("Window_BackUI/FailedPanel"));
 	}
+
+	/// <summary>Succeeds the level before, taps Next on the result screen, and checks the next level stands in its place.</summary>
+	protected void NextOpens(MissionName from, params string[] shown)
+	{
+		StartGame();
+		OpenLevel<MissionBase>(from).OpenSucceed();
+		Wait(1);
+		Tap("Window_BackUI/SuccessPanel/BtnNext");
+		Wait(4);
+		Assert.Equal(from + 1, MissionManager.Instance.m_MissionNow.m_MissionName);
+		foreach (var path in shown) Assert.True(Shows(path), path);
+		Assert.False(Shows(from.ToString()));
+		Assert.False(Shows("Window_BackUI/SuccessPanel"));
+		NoExceptions();
+	}
 }
