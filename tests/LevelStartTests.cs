@@ -29,7 +29,7 @@ public class LevelStartTests : SceneTest
 		Tap("Window_Start/MissionSelectPanel/Cell1");
 		Assert.Equal(MissionName.Mission1, MissionManager.Instance.m_MissionNow.m_MissionName);
 		GameManager.Instance.BackToStart();
-		Tap("Window_Start/BtnSelect");
+		// the start screen comes back with its level select still open
 		Tap("Window_Start/MissionSelectPanel/Cell1");
 		Assert.Equal(MissionName.Mission1, MissionManager.Instance.m_MissionNow.m_MissionName);
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(Output.ToString(), @"\[Advertisement\] Show video"));

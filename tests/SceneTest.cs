@@ -49,14 +49,11 @@ public abstract class SceneTest : IDisposable
 	protected static void Wait(float seconds) => EngineHost.Seconds(seconds);
 	protected static bool Shows(string path) => EngineHost.FindActive(path) != null;
 
-	/// <summary>Taps the bag slot holding the item (slots share one name, so the slot takes the item's name for the tap).</summary>
+	/// <summary>Taps the bag slot holding the item by the path the screen prints for it (BagItem, BagItem[2], ...).</summary>
 	protected static void Select(string item)
 	{
 		Assert.True(WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).GetItem(item, out BagItem slot), "in bag: " + item);
-		string name = slot.gameObject.name;
-		slot.gameObject.name = item;
-		Tap("Window_Bag/Scroll/Viewport/Items/" + item + "/Trigger");
-		slot.gameObject.name = name;
+		Tap(EngineHost.PathOf(slot.gameObject, true).Replace("(Clone)", "") + "/Trigger");
 	}
 
 	protected void NoExceptions()

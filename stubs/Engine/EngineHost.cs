@@ -249,7 +249,8 @@ namespace UnityEngine
 		/// <summary>The topmost active object whose hierarchy path ends with the given path.</summary>
 		public static GameObject FindActive(string path) => Find(path, false);
 
-		/// <summary>For a tap: the topmost match that a ray can hit, else the topmost match.</summary>
+		/// <summary>For a tap: the topmost match that a ray can hit, else the topmost match. A path names what
+		/// the screen printout shows: a name alone is the first of its same-named siblings, Name[2] the second.</summary>
 		static GameObject Find(string path, bool hittable)
 		{
 			path = path.Trim('/');
@@ -257,14 +258,33 @@ namespace UnityEngine
 			foreach (var go in AllSceneObjects())
 			{
 				if (!go.activeInHierarchy) continue;
-				var p = PathOf(go).Replace("(Clone)", "");
 				var numbered = PathOf(go, true).Replace("(Clone)", "");
-				if (p != path && !p.EndsWith("/" + path) && numbered != path && !numbered.EndsWith("/" + path)) continue;
+				if (numbered != path && !numbered.EndsWith("/" + path)) continue;
 				best = go;
-				var g = go.GetComponent<Graphic>();
-				if (g != null && g.enabled && g.raycastTarget) bestHit = go;
+				if (RaycastTarget(go)) bestHit = go;
 			}
 			return hittable && bestHit != null ? bestHit : best;
+		}
+
+		static bool RaycastTarget(GameObject go)
+		{
+			var g = go.GetComponent<Graphic>();
+			return g != null && g.enabled && g.raycastTarget && ScaledSize(go) != Vector2.zero;
+		}
+
+		/// <summary>The rect's size times the scales of it and its parents; zero when any of them is scaled to nothing.</summary>
+		static Vector2 ScaledSize(GameObject go)
+		{
+			var size = ((RectTransform)go.transform).sizeDelta;
+			for (var t = go.transform; t != null; t = t.m_Parent)
+				size = new Vector2(size.x * t.localScale.x, size.y * t.localScale.y);
+			return size.x == 0f || size.y == 0f ? Vector2.zero : size;
+		}
+
+		static bool Within(Transform t, Transform parent)
+		{
+			for (; t != null; t = t.m_Parent) if (t == parent) return true;
+			return false;
 		}
 
 		static string Refusal(GameObject go, string path)
@@ -273,6 +293,16 @@ namespace UnityEngine
 			var g = go.GetComponent<Graphic>();
 			if (g != null && !g.enabled) return path + ": its graphic is disabled";
 			if (g != null && !g.raycastTarget) return path + ": its graphic is not a raycast target";
+			if (g != null && ScaledSize(go) == Vector2.zero) return path + ": it is scaled to nothing";
+			// a raycast target drawn later (not the object or its children) that spans the whole screen takes the tap
+			bool after = false;
+			foreach (var o in AllSceneObjects())
+			{
+				if (o == go) { after = true; continue; }
+				if (!after || !o.activeInHierarchy || Within(o.transform, go.transform) || !RaycastTarget(o)) continue;
+				var size = ScaledSize(o);
+				if (size.x >= Screen.width && size.y >= Screen.height) return path + ": covered by " + PathOf(o, true);
+			}
 			return null;
 		}
 
@@ -282,7 +312,12 @@ namespace UnityEngine
 			{
 				var handlers = t.gameObject.m_Components.OfType<T>().Where(h => h is Behaviour b && b.isActiveAndEnabled).ToList();
 				if (handlers.Count == 0) continue;
-				foreach (var h in handlers) call(h, data);
+				// as Unity's event system: a handler's exception is logged and the tap goes on
+				foreach (var h in handlers)
+				{
+					try { call(h, data); }
+					catch (Exception e) { Debug.LogException(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e); }
+				}
 				return;
 			}
 		}
@@ -361,7 +396,7 @@ namespace UnityEngine
 			{
 				if (!go.activeInHierarchy) continue;
 				var g = go.GetComponent<Graphic>();
-				if (g == null || !g.enabled || g.color.a <= 0f || g.rectTransform.sizeDelta.x * g.rectTransform.sizeDelta.y == 0f || g is Text t && string.IsNullOrEmpty(t.text)) continue;
+				if (g == null || !g.enabled || g.color.a <= 0f || ScaledSize(go) == Vector2.zero || g is Text t && string.IsNullOrEmpty(t.text)) continue;
 				sb.Append(PathOf(go, true));
 				if (g is Image img) sb.Append("  [").Append(img.sprite != null ? img.sprite.name : "-").Append("]");
 				if (g.color.a < 1f) sb.AppendFormat("  alpha {0:0.##}", g.color.a);
