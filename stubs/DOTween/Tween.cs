@@ -15,6 +15,8 @@ namespace DG.Tweening
 		internal LoopType loopType = LoopType.Restart;
 		internal Ease ease = Ease.OutQuad;
 		internal bool active = true, isPlaying = true, isBackwards, autoKill = true, startupDone, playedOnce, complete;
+		/// <summary>Set while Complete() moves the tween to its end: a Sequence's inserted callbacks do not fire then.</summary>
+		internal bool completing;
 		internal float elapsed;
 		internal Sequence parent;
 		internal TweenCallback onComplete, onPlay, onPause, onRewind;
@@ -80,7 +82,10 @@ namespace DG.Tweening
 		internal void DoComplete()
 		{
 			if (!active || parent != null || loops < 0 || complete) return;
-			if (!Goto(float.PositiveInfinity, false)) return;
+			completing = true;
+			bool alive = Goto(float.PositiveInfinity, false);
+			completing = false;
+			if (!alive) return;
 			isPlaying = false;
 			if (autoKill) DoKill();
 		}
@@ -230,6 +235,15 @@ namespace DG.Tweening
 			}
 		}
 
+		bool Completing
+		{
+			get
+			{
+				for (Tween t = this; t != null; t = t.parent) if (t.completing) return true;
+				return false;
+			}
+		}
+
 		/// <summary>Plays one loop's stretch; odd Yoyo loops run mirrored. Callbacks fire only when the playhead moves forward.</summary>
 		void Leg(int loop, float from, float to, bool fwd, bool callbacks = true)
 		{
@@ -247,7 +261,7 @@ namespace DG.Tweening
 					if (it.at > to) break;
 					if (it.callback != null)
 					{
-						if (callbacks && (it.at > from || from <= 0)) Fire(it.callback);
+						if (callbacks && !Completing && (it.at > from || from <= 0)) Fire(it.callback);
 						continue;
 					}
 					Tween t = it.tween;

@@ -1,7 +1,8 @@
 // Stand-in for Unity's prefab assets and serialization defaults: reads the plain JSON prefab files in
 // StreamingAssets/prefabs (one object a node: name, active, components with their serialized values, children;
 // references by path inside the prefab or by asset name; UnityEvent persistent calls) and gives script fields
-// Unity's defaults (strings "", arrays and lists empty, [Serializable] classes a fresh instance).
+// Unity's defaults (strings "", arrays and lists empty, [Serializable] classes a fresh instance), also inside
+// the entries of arrays and lists.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -136,7 +137,8 @@ namespace UnityEngine
 			}
 			if (value is JObject obj && !type.IsPrimitive && type != typeof(string))
 			{
-				var instance = existing ?? SerializedDefaults.Create(type);
+				var instance = existing;
+				if (instance == null) { instance = SerializedDefaults.Create(type); SerializedDefaults.Apply(instance); }
 				foreach (var p in obj.Properties()) SetMember(instance, p.Name, p.Value, paths, bundle);
 				return instance;
 			}
