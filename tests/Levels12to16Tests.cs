@@ -136,16 +136,21 @@ public class Levels12to16Tests : SceneTest
 		FailedThenRestart(4.5f);
 	}
 
-	[Fact]
-	public void Mission15_TheTieBarMakesTheBulbTellOfTheGreenPepper()
+	static void Mission15TakeGreenPepper()
 	{
-		Play(MissionName.Mission15);
 		Tap("Mission15/Panels/TieBar");
 		Use("GetUpM15_TieBar", "Mission15/Panels/Bulb");
 		Tap("Mission15/Panels/Bulb");
 		Wait(0.5f);
 		Tap("GreenPepperPop/GreenPepper");
 		Tap("GreenPepperPop/BtnClose");
+	}
+
+	[Fact]
+	public void Mission15_TheTieBarMakesTheBulbTellOfTheGreenPepper()
+	{
+		Play(MissionName.Mission15);
+		Mission15TakeGreenPepper();
 		Use("GetUpM15_GgreenPepper", "BedObject/Quilt");
 		Wait(3);
 		Won(MissionName.Mission15);
@@ -166,12 +171,7 @@ public class Levels12to16Tests : SceneTest
 		Use("GetUpM1Remote", "Mission15/Panels/AirConditioner");
 		FailedThenRestart(5);
 
-		Tap("Mission15/Panels/TieBar");
-		Use("GetUpM15_TieBar", "Mission15/Panels/Bulb");
-		Tap("Mission15/Panels/Bulb");
-		Wait(0.5f);
-		Tap("GreenPepperPop/GreenPepper");
-		Tap("GreenPepperPop/BtnClose");
+		Mission15TakeGreenPepper();
 		Use("GetUpM15_GgreenPepper", "Mission15/Panels/AirConditioner");
 		FailedThenRestart(8);
 	}

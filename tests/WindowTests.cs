@@ -44,6 +44,13 @@ public class WindowTests : SceneTest
 		Tap("Window_Setting/Panel/Horizontal/BtnHint");
 	}
 
+	static void RestartFromMenu()
+	{
+		Tap("Window_Common/TopBar/BtnMenu");
+		Tap("Window_Setting/Panel/Horizontal/BtnRestart");
+		Wait(4);
+	}
+
 	[Fact]
 	public void Hint_BannerShowsTheLevelNumberSlidesInAndOutAndHoldsTheLevel()
 	{
@@ -334,9 +341,7 @@ public class WindowTests : SceneTest
 		Tap("Window_AlreadyBuyTip/TipsPanel/BtnClose");
 
 		// restarted, the remote is back: its hint comes next after the one already unlocked
-		Tap("Window_Common/TopBar/BtnMenu");
-		Tap("Window_Setting/Panel/Horizontal/BtnRestart");
-		Wait(4);
+		RestartFromMenu();
 		OpenHints();
 		Assert.Equal(L("3012"), TextOf("TipsPanel/Title"));
 		Tap("Window_AlreadyBuyTip/TipsPanel/BtnNext");
@@ -346,9 +351,7 @@ public class WindowTests : SceneTest
 		Tap("Window_AlreadyBuyTip/TipsPanel/BtnClose");
 
 		// both unlocked, both steps done: nothing more to unlock
-		Tap("Window_Common/TopBar/BtnMenu");
-		Tap("Window_Setting/Panel/Horizontal/BtnRestart");
-		Wait(4);
+		RestartFromMenu();
 		TurnOnAir();
 		OpenHints();
 		Assert.False(Shows("TipsPanel/BtnNext"));
