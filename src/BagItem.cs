@@ -34,9 +34,9 @@ public class BagItem : MonoBehaviour
 
     public void Clear()
     {
-        
-        Destroy(m_Icon);
-        Destroy(m_Trigger);
+        m_Icon.enabled = false;
+        m_Trigger.raycastTarget = false;
+        gameObject.SetActive(false);
 
         m_Info = null;
     }

@@ -80,7 +80,9 @@ public class HttpRequestManager : MonoBehaviour
 			}
 			if (FailedRequest)
 			{
-				Request<T>(url, finishCallBack, FailedDefaultInit, FailedRequest);
+				// Tries again after the request's own time limit; the default object was given once.
+				yield return new WaitForSeconds(10);
+				Request<T>(url, finishCallBack, false, FailedRequest);
 			}
 		}
 	}

@@ -285,8 +285,9 @@ public class Mission5 : MissionBase
 			seq.AppendInterval(0.5f);
 			seq.AppendCallback(()=>
 			                   {
-				seq.Append(m_redAirImage[0].DOFade(0,1));
-				seq.Append(m_redAirImage[1].DOFade(1,1));
+				Sequence airSeq = DOTween.Sequence();
+				airSeq.Append(m_redAirImage[0].DOFade(0,1));
+				airSeq.Append(m_redAirImage[1].DOFade(1,1));
 			});
 		}
 	}

@@ -60,6 +60,7 @@ public class Mission9 : MissionBase {
     public void OnClickTrash() {
         UIRoot.Instance.m_LoadingBg.raycastTarget = true;
         m_bedPlayerObject.m_playerObject.SetFace(PlayerObject.PlayerFaceType.PlayerFaceAmazed);
+        OpenFailure(2);
     }
 
     Sequence contestseq;

@@ -35,6 +35,9 @@ public class MoveItem : OperationBase, IPointerClickHandler {
     }
 
     public void OnPointerClick(PointerEventData eventData) {
+        // moved for good: nothing to do, and the needed item stays in the bag
+        if (m_Value == 1 && !m_CanRewind)
+            return;
         Window_Bag _Bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
         if (!string.IsNullOrEmpty(m_NeedItemName)) {
             if (_Bag.IsSelect(m_NeedItemName)) {

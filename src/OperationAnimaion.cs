@@ -45,42 +45,44 @@ public class OperationAnimaion : OperationBaseNew, IPointerClickHandler
                     }));
                     break;
                 case AnimType.PunchRotate:
-                    m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DOPunchRotation(m_AnimInfos[i].m_Value, m_AnimInfos[i].m_Time, m_AnimInfos[i].m_Vibrato, 1f)).OnComplete(() =>
+                    m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DOPunchRotation(m_AnimInfos[i].m_Value, m_AnimInfos[i].m_Time, m_AnimInfos[i].m_Vibrato, 1f).OnComplete(() =>
                     {
                         if (m_AnimInfos[index].m_CallBack != null)
                             m_AnimInfos[index].m_CallBack.m_CallBackEvent.Invoke();
                         index++;
                         Debug.Log("Tweener PunchRotate OnComplete");
-                    });
+                    }));
                     break;
                 case AnimType.Rotate:
-                    m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DORotate(m_AnimInfos[i].m_Value, m_AnimInfos[i].m_Time)).OnComplete(() =>
+                    m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DORotate(m_AnimInfos[i].m_Value, m_AnimInfos[i].m_Time).OnComplete(() =>
                     {
                         if (m_AnimInfos[index].m_CallBack != null)
                             m_AnimInfos[index].m_CallBack.m_CallBackEvent.Invoke();
                         index++;
                         Debug.Log("Tweener Rotate OnComplete");
-                    });
+                    }));
                     break;
                 case AnimType.Jump:
-                    m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DOLocalJump(m_AnimInfos[i].m_Value, 50f, 1, m_AnimInfos[i].m_Time, false)).OnComplete(() =>
+                    m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DOLocalJump(m_AnimInfos[i].m_Value, 50f, 1, m_AnimInfos[i].m_Time, false).OnComplete(() =>
                     {
                         if (m_AnimInfos[index].m_CallBack != null)
                             m_AnimInfos[index].m_CallBack.m_CallBackEvent.Invoke();
                         index++;
                         Debug.Log("Tweener Jump OnComplete");
-                    });
+                    }));
                     break;
                 case AnimType.Fade:
                     for (int j = 0; j < m_AnimInfos[i].m_Image.Length; j++)
                     {
-                        m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Image[j].DOFade(m_AnimInfos[i].m_Value.z, m_AnimInfos[i].m_Time)).OnComplete(() =>
+                        Tweener fade = m_AnimInfos[i].m_Image[j].DOFade(m_AnimInfos[i].m_Value.z, m_AnimInfos[i].m_Time);
+                        // the entry's callback once, on its first image's fade
+                        m_Tweener.Insert(m_AnimInfos[i].m_Delay, j > 0 ? fade : fade.OnComplete(() =>
                         {
                             if (m_AnimInfos[index].m_CallBack != null)
                                 m_AnimInfos[index].m_CallBack.m_CallBackEvent.Invoke();
                             index++;
                             Debug.Log("Tweener Fade OnComplete");
-                        });
+                        }));
                     }
                     break;
                 case AnimType.Interval:
@@ -103,6 +105,7 @@ public class OperationAnimaion : OperationBaseNew, IPointerClickHandler
         });
         m_Tweener.OnRewind(() =>
         {
+            index = 0;
             FlipTween();
         });
     }

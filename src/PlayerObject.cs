@@ -57,9 +57,10 @@ public class PlayerObject : MonoBehaviour
             m_snotImage.Hide();
 
             // Stops whatever frames are running before the new set is assigned, so two frame sets
-            // never overlap.
+            // never overlap, and the playing-game hand's endless turn.
             var spriteAnimation = m_faceImage.GetComponent<UGUISpriteAnimation>();
             spriteAnimation.Stop();
+            m_handImage.transform.DOKill();
             m_faceOverAction = action;
             this.m_faceType = type;
 
@@ -121,6 +122,7 @@ public class PlayerObject : MonoBehaviour
                 spriteAnimation.SpriteFrames = speakFaceSprite;
                 spriteAnimation.LoopTime = 2;
                 spriteAnimation.FPS = 10;
+                spriteAnimation.play();
 
                 SetCallSprite();
 
@@ -132,6 +134,7 @@ public class PlayerObject : MonoBehaviour
                 spriteAnimation.SpriteFrames = faintSprite;
                 spriteAnimation.LoopTime = -1;
                 spriteAnimation.FPS = 10;
+                spriteAnimation.play();
 
             }
             else if (type == PlayerFaceType.PlayerFacePlayGame)
@@ -146,7 +149,7 @@ public class PlayerObject : MonoBehaviour
                 m_handImage.SetNativeSize();
 
                 // The hand snaps to 90 degrees. The sequence then turns it to 100 in 0.5 s, back
-                // to 80 in 0.5 s and pauses 1 s. Each cycle lasts 2 s and repeats without end.
+                // to 80 in 0.5 s and pauses 1 s. Each cycle lasts 2 s and repeats until the face changes.
                 m_handImage.transform.DOLocalRotate(new Vector3(0, 0, 90), 0, RotateMode.Fast);
                 m_handImage.rectTransform.anchoredPosition = new Vector2(-14, 65);
                 m_handImage.Visiable();
@@ -158,7 +161,7 @@ public class PlayerObject : MonoBehaviour
                 sequence
                     .Append(m_handImage.transform.DOLocalRotate(new Vector3(0, 0, 80), 0.5f, RotateMode.Fast).SetEase(Ease.Linear));
                 sequence.AppendInterval(1);
-                sequence.SetLoops(-1);
+                sequence.SetLoops(-1).SetTarget(m_handImage.transform);
             }
             else if (type == PlayerFaceType.PlayerFaceLipstick)
             {

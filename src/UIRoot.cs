@@ -78,9 +78,9 @@ public class UIRoot : MonoBehaviour
         else
         {
             scaler.matchWidthOrHeight = 1;
-            float wScale = Screen.width / 640;
-            float hScale = Screen.height / 1136;
-            float finalScale = Screen.height / (1136f * hScale);
+            float wScale = Screen.width / 640f;
+            float hScale = Screen.height / 1136f;
+            float finalScale = wScale / hScale;
             m_FullScreenScale = new Vector3(finalScale, finalScale, 1);
             m_FullScreenSize = new Vector2(640f * finalScale, 1136f * finalScale);
         }
@@ -167,7 +167,8 @@ public class UIRoot : MonoBehaviour
     {
         m_LoadingBg.color = Color.black;
         m_LoadingBg.raycastTarget = true;
-        m_LoadingSignTweener.Restart(true, -1f);
+        if (ShowLoadIcon)
+            m_LoadingSignTweener.Restart(true, -1f);
     }
     public void CloseLoading(bool Fade = false)
     {

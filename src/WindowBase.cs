@@ -42,7 +42,7 @@ public class WindowBase : MonoBehaviour
     /// </summary>
     public virtual void Close()
     {
-        if ( gameObject.activeInHierarchy)
+        if ( gameObject.activeSelf)
         {
             gameObject.SetActive(false);
         }

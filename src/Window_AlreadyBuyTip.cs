@@ -430,8 +430,8 @@ public class Window_AlreadyBuyTip : WindowBase
     public void OnBtnNextTouch()
     {
         // After the increment there are three cases: a real page is shown; or the index has passed
-        // the end and the next hint is unlocked; or, when nothing can be unlocked, the index steps
-        // back.
+        // the end and the next hint is unlocked; or, when nothing can be unlocked or the unlock does
+        // not happen (no ad ready, a failed video), the index steps back.
         this.nowIndex++;
         if (nowMisAreadyBuyTipIDs.Count > 1)
         {
@@ -515,11 +515,17 @@ public class Window_AlreadyBuyTip : WindowBase
                                     m_BtnNextImage.gameObject.SetActive(false);
                                 }
                             }
+                            else
+                            {
+                                // Nothing unlocked: back on the last real page.
+                                this.nowIndex--;
+                            }
 
                         }, false);
                     }
                     else
                     {
+                        this.nowIndex--;
                         UIRoot.Instance.ShowTop("108");
                     }
 

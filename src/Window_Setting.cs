@@ -74,6 +74,12 @@ public class Window_Setting : WindowBase
     public override void Open()
     {
         base.Open();
+        // The toggle starts at the end for the stored flag (the start and common windows switch it
+        // too), so a tap always plays it away from that end.
+        if (GameDataManager.IsOpenSound)
+            m_SoundTweener.Rewind();
+        else
+            m_SoundTweener.Complete();
         RefreshLanguage();
         GameManager.Instance.GameTimeScale(0);
     }

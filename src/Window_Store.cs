@@ -81,11 +81,11 @@ public class Window_Store : WindowBase
             // deadline minus the current time. The realtime clock keeps running when game time
             // scale is 0, so the countdown still advances while gameplay is paused.
             int secs = (int)(m_TimeLeft - Time.realtimeSinceStartup);
-            if (m_TimeLeft > 0)
+            if (secs > 0)
             {
                 System.TimeSpan time = new System.TimeSpan(0, 0, 0, secs);
                
-                m_TimeText.text = string.Format("{0:hh:mm:ss}", time);
+                m_TimeText.text = string.Format("{0:hh\\:mm\\:ss}", time);
             }
             else
             {

@@ -94,13 +94,19 @@ public class OperationTests : SceneTest
 		Assert.Equal(new Vector3(50, 60, 0), Pos("OpsLevel/Anim"));
 		Assert.True(Has("GetUpM3UsbLine") && !Has("GetUpM2Chili") && GameDataManager.GetOpreationData("Anim"));
 		Assert.True(Shows("OpsLevel/Flag"));
-		Assert.Contains("AnimDone", Level.Calls);
+		Assert.Equal(new[] { "Moved", "Turned", "AnimDone" }, Level.Calls);
 
 		Tap("OpsLevel/Anim");
 		Assert.True(!Has("GetUpM3UsbLine") && Has("GetUpM2Chili"));
 		Wait(1.2f);
 		Assert.Equal(Vector3.zero, Pos("OpsLevel/Anim"));
 		Assert.False(Shows("OpsLevel/Flag"));
+
+		// played again after the rewind: each entry's callback again
+		Level.Calls.Clear();
+		Tap("OpsLevel/Anim");
+		Wait(1.2f);
+		Assert.Equal(new[] { "Moved", "Turned", "AnimDone" }, Level.Calls);
 	}
 
 	[Fact]

@@ -18,14 +18,13 @@ public class ServiceTests : SceneTest
 		return port;
 	}
 
-	static List<T> RunUntil<T>(List<T> got, int count)
+	static void RunUntil(Func<bool> done)
 	{
-		for (int i = 0; i < 300 && got.Count < count; i++)
+		for (int i = 0; i < 300 && !done(); i++)
 		{
 			EngineHost.Frame();
 			System.Threading.Thread.Sleep(10);
 		}
-		return got;
 	}
 
 	[Fact]
@@ -46,7 +45,7 @@ public class ServiceTests : SceneTest
 			});
 			var got = new List<GameManager.AdInfo>();
 			HttpRequestManager.Instance.Request<GameManager.AdInfo>("http://127.0.0.1:" + port + "/ad", got.Add);
-			RunUntil(got, 1);
+			RunUntil(() => got.Count == 1);
 			Assert.Single(got);
 			Assert.Equal(5, got[0].time);
 			Assert.False(got[0].showInters);
@@ -55,16 +54,22 @@ public class ServiceTests : SceneTest
 	}
 
 	[Fact]
-	public void HttpRequest_FailureGivesAFreshInstanceAndRetries()
+	public void HttpRequest_FailureGivesAFreshInstanceOnceAndRetriesAfterTheTimeLimit()
 	{
 		StartGame();
 		var got = new List<GameManager.AdInfo>();
+		int Failures() => Output.ToString().Split("Request Server Failled").Length - 1;
 		HttpRequestManager.Instance.Request<GameManager.AdInfo>("http://127.0.0.1:" + FreePort() + "/ad", got.Add);
-		RunUntil(got, 2);
-		Assert.True(got.Count >= 2);
+		RunUntil(() => got.Count == 1);
+		Assert.Single(got);
 		Assert.True(got[0].showInters);
 		Assert.Equal(0, got[0].time);
-		Assert.Contains("Request Server Failled", Output.ToString());
+		EngineHost.Seconds(9);
+		Assert.Equal(1, Failures());
+		EngineHost.Seconds(1.5f);
+		RunUntil(() => Failures() == 2);
+		Assert.Equal(2, Failures());
+		Assert.Single(got);
 	}
 
 	[Fact]

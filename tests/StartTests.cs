@@ -27,6 +27,18 @@ public class StartTests : SceneTest
 	}
 
 	[Fact]
+	public void Start_OnAWiderScreenTheFullScreenCoversIt()
+	{
+		Screen.width = 768;
+		Screen.height = 1024;
+		StartGame();
+		// matched by height, the canvas is 1136 high and 1136 * 768 / 1024 = 852 wide
+		Vector2 size = UIRoot.Instance.m_LoadingBg.rectTransform.sizeDelta;
+		Assert.InRange(size.x, 851.9f, 852.1f);
+		Assert.InRange(size.y, 1136f, 1600f);
+	}
+
+	[Fact]
 	public void Start_DamagedLevelSaveIsReportedAndTheGameGoesOn()
 	{
 		StartGame();
@@ -80,6 +92,16 @@ public class StartTests : SceneTest
 		StartGame();
 		Assert.False(GameDataManager.IsOpenSound);
 		Assert.False(SoundManager.Instance.m_ASBGM.isPlaying);
+		// the settings knob starts at the stored "off" end, so it answers both ways
+		Tap("Window_Start/BtnSetting");
+		Tap("Window_Setting/Panel/BtnSound");
+		Assert.True(GameDataManager.IsOpenSound);
+		Tap("Window_Setting/Panel/BtnClose");
+		Wait(0.5f);
+		Tap("Window_Start/BtnSetting");
+		Tap("Window_Setting/Panel/BtnSound");
+		Assert.False(GameDataManager.IsOpenSound);
+		Tap("Window_Setting/Panel/BtnClose");
 		Tap("Window_Start/BtnSound");
 		Assert.Equal("sound_on", Start.m_soundImage.sprite.name);
 		Assert.True(SoundManager.Instance.m_ASBGM.isPlaying);

@@ -256,24 +256,26 @@ public class WindowTests : SceneTest
 		Assert.Equal("Tip_1_1", SpriteOf("TipsPanel/Scroll/Content/TipImage"));
 		Assert.True(Shows("TipsPanel/BtnNext/Video"));
 
-		// past the last page with no ad ready: reported, nothing unlocked
+		// past the last page with no ad ready: reported, nothing unlocked; Next again with the ad ready unlocks
 		GameDataManager.IsShowAd = false;
 		UIRoot.Instance.m_TopText.text = "";
 		Tap("Window_AlreadyBuyTip/TipsPanel/BtnNext");
 		Assert.Equal(L("108"), UIRoot.Instance.m_TopText.text);
 		Assert.False(TipManager.Instance.IsUnLock("1_2"));
-		Tap("Window_AlreadyBuyTip/TipsPanel/BtnClose");
-		Assert.Equal(1f, Time.timeScale);
 		GameDataManager.IsShowAd = true;
-
-		OpenHints();
-		Assert.Equal(L("3011"), TextOf("TipsPanel/Title"));
 		mark = Output.ToString().Length;
 		Tap("Window_AlreadyBuyTip/TipsPanel/BtnNext");
 		Assert.Contains("[Advertisement] Show " + AppConst.UnityRewardPlaceId, Since(mark));
 		Assert.True(TipManager.Instance.IsUnLock("1_2"));
 		Assert.Equal(L("3012"), TextOf("TipsPanel/Title"));
 		Assert.False(Shows("TipsPanel/BtnNext"));
+		Tap("Window_AlreadyBuyTip/TipsPanel/BtnClose");
+		Assert.Equal(1f, Time.timeScale);
+
+		OpenHints();
+		Assert.Equal(L("3011"), TextOf("TipsPanel/Title"));
+		Tap("Window_AlreadyBuyTip/TipsPanel/BtnNext");
+		Assert.Equal(L("3012"), TextOf("TipsPanel/Title"));
 		Tap("Window_AlreadyBuyTip/TipsPanel/BtnPre");
 		Assert.Equal(L("3011"), TextOf("TipsPanel/Title"));
 		Assert.False(Shows("TipsPanel/BtnPre"));
