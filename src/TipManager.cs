@@ -21,11 +21,11 @@ public class TipData
 
 	public void RemoveTipInfoByID(string id)
 	{
-		for (int num = 0; num < TipConfig.Count; num++)
+		for (int i = 0; i < TipConfig.Count; i++)
 		{
-			if (TipConfig[num].ID == id)
+			if (TipConfig[i].ID == id)
 			{
-				TipConfig.RemoveAt(num);
+				TipConfig.RemoveAt(i);
 				break;
 			}
 		}
@@ -47,11 +47,10 @@ public class TipsInfo
 
 	public int GetMissionId()
 	{
-		string[] array = ID.Split('_');
-		string s = array[0];
-		int result = 0;
-		int.TryParse(s, out result);
-		return result;
+		string[] parts = ID.Split('_');
+		int missionId = 0;
+		int.TryParse(parts[0], out missionId);
+		return missionId;
 	}
 }
 
@@ -65,12 +64,12 @@ public class TipManager : MonoBehaviour
 
 	static TipManager()
 	{
-		GameObject gameObject = null;
+		GameObject managerObject = null;
 		try
 		{
-			gameObject = new GameObject("TipManager");
-			m_Instance = gameObject.AddComponent<TipManager>();
-			UnityEngine.Object.DontDestroyOnLoad(gameObject);
+			managerObject = new GameObject("TipManager");
+			m_Instance = managerObject.AddComponent<TipManager>();
+			UnityEngine.Object.DontDestroyOnLoad(managerObject);
 		}
 		catch (UnityException)
 		{
@@ -93,7 +92,7 @@ public class TipManager : MonoBehaviour
 	public void Init(TextAsset textAsset)
 	{
 		TipData tipData = null;
-		if ((bool)textAsset)
+		if (textAsset)
 		{
 			try
 			{
@@ -106,10 +105,10 @@ public class TipManager : MonoBehaviour
 			}
 		}
 		m_TipData = tipData;
-		string text = FileManager.ReadFile("GameTips");
+		string json = FileManager.ReadFile("GameTips");
 		try
 		{
-			m_GameTips = JsonUtility.FromJson<Serialization<string>>(text).ToList();
+			m_GameTips = JsonUtility.FromJson<Serialization<string>>(json).ToList();
 		}
 		catch (Exception message)
 		{
@@ -148,14 +147,13 @@ public class TipManager : MonoBehaviour
 		List<string> list = new List<string>();
 		for (int i = 0; i < m_GameTips.Count; i++)
 		{
-			string text = m_GameTips[i];
-			string[] array = text.Split('_');
-			string s = array[0];
-			int result = 0;
-			int.TryParse(s, out result);
-			if (result == mission)
+			string tipId = m_GameTips[i];
+			string[] parts = tipId.Split('_');
+			int missionId = 0;
+			int.TryParse(parts[0], out missionId);
+			if (missionId == mission)
 			{
-				list.Add(text);
+				list.Add(tipId);
 			}
 		}
 		return list;
@@ -175,23 +173,21 @@ public class TipManager : MonoBehaviour
 
 	private bool AddUnLock(string ID)
 	{
-		bool flag = false;
+		bool found = false;
 		for (int i = 0; i < m_GameTips.Count; i++)
 		{
 			if (m_GameTips[i] == ID)
 			{
 				Debug.LogError("=====当前提示已经购买过了:" + ID + "======");
-				flag = true;
+				found = true;
 				break;
 			}
 		}
-		if (!flag)
+		if (!found)
 		{
 			m_GameTips.Add(ID);
-			Serialization<string> obj = new Serialization<string>(m_GameTips);
-			string json = JsonUtility.ToJson(obj);
-			string path = "GameTips";
-			FileManager.WriteFile(path, json);
+			string json = JsonUtility.ToJson(new Serialization<string>(m_GameTips));
+			FileManager.WriteFile("GameTips", json);
 		}
 		return true;
 	}
