@@ -57,10 +57,10 @@ public class HttpRequestManager : MonoBehaviour
 
 		if (request.isDone && string.IsNullOrEmpty(error))
 		{
-			byte[] bytes2 = System.Convert.FromBase64String(request.text);
-			var str = Encoding.UTF8.GetString(bytes2);
-			Debug.Log(string.Format("Receive:{0}", str));
-			var reponseInfo = JsonUtility.FromJson<T>(str);
+			byte[] bytes = System.Convert.FromBase64String(request.text);
+			var json = Encoding.UTF8.GetString(bytes);
+			Debug.Log(string.Format("Receive:{0}", json));
+			var reponseInfo = JsonUtility.FromJson<T>(json);
 			if (finishCallBack != null)
 			{
 				finishCallBack(reponseInfo);
@@ -72,10 +72,10 @@ public class HttpRequestManager : MonoBehaviour
 			if (FailedDefaultInit)
 			{
 				System.Type t = typeof(T);
-				T reponseInfo2 = (T)t.Assembly.CreateInstance(t.FullName);
+				T defaultInfo = (T)t.Assembly.CreateInstance(t.FullName);
 				if (finishCallBack != null)
 				{
-					finishCallBack(reponseInfo2);
+					finishCallBack(defaultInfo);
 				}
 			}
 			if (FailedRequest)
