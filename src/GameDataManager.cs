@@ -9,8 +9,8 @@ public static class GameDataManager
 		m_BagItemDic = new Dictionary<string, string[]>();
 		ServerBackInfo = false;
 		IsShowAd = true;
-		var textas = AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.gamedatas, "BagItems");
-		var gamedata = JsonUtility.FromJson<GameDatas>(textas.text);
+		var bagItemsAsset = AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.gamedatas, "BagItems");
+		var gamedata = JsonUtility.FromJson<GameDatas>(bagItemsAsset.text);
 		for (int i = 0; i < gamedata.Infos.Length; i++)
 		{
 			m_BagItemDic.Add(gamedata.Infos[i].Texts[0], gamedata.Infos[i].Texts);
@@ -31,23 +31,23 @@ public static class GameDataManager
     /// </summary>
     public static void InitMissionData()
     {
-        SerializationDictionary<string, string> temp = null;
+        SerializationDictionary<string, string> saved = null;
         try
         {
-            temp = JsonUtility.FromJson<SerializationDictionary<string, string>>(FileManager.ReadFile("Mission"));
+            saved = JsonUtility.FromJson<SerializationDictionary<string, string>>(FileManager.ReadFile("Mission"));
         }
         catch (System.Exception E)
         {
             Debug.LogError("关卡存档损坏！" + E.ToString());
             UIRoot.Instance.ShowFloatingText("关卡存档损坏！", true);
         }
-        if (temp == null)
+        if (saved == null)
         {
             m_MissionDic = new Dictionary<string, string>();
         }
         else
         {
-            m_MissionDic = temp.ToDictionary();
+            m_MissionDic = saved.ToDictionary();
         }
     }
 
@@ -101,13 +101,13 @@ public static class GameDataManager
         string[] infos;
         if (m_BagItemDic.TryGetValue(ItemName, out infos))
         {
-            ItemInfo temp = new ItemInfo(ItemName, (ItemType)int.Parse(infos[2]));
-            temp.m_Sprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, infos[1]);
+            ItemInfo info = new ItemInfo(ItemName, (ItemType)int.Parse(infos[2]));
+            info.m_Sprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, infos[1]);
             if (!string.IsNullOrEmpty(infos[3]))
             {
-                temp.m_BigSprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, infos[3]);
+                info.m_BigSprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, infos[3]);
             }
-            return temp;
+            return info;
         }
         else
         {
