@@ -13,18 +13,18 @@ public class MultiKeyDictionary<T1, T2, T3> : Dictionary<T1, Dictionary<T2, T3>>
             // Reading an absent outer key adds an empty inner dictionary, so the getter never
             // returns null but does grow the map.
             if (!ContainsKey(key)) Add(key, new Dictionary<T2, T3>());
-            Dictionary<T2, T3> fo;
-            TryGetValue(key, out fo);
-            return fo;
+            Dictionary<T2, T3> inner;
+            TryGetValue(key, out inner);
+            return inner;
         }
     }
 
     public bool ContainsKey(T1 key1, T2 key2)
     {
-        Dictionary<T2, T3> fo;
-        TryGetValue(key1, out fo);
-        if (fo == null)
+        Dictionary<T2, T3> inner;
+        TryGetValue(key1, out inner);
+        if (inner == null)
             return false;
-        return fo.ContainsKey(key2);
+        return inner.ContainsKey(key2);
     }
 }
