@@ -72,8 +72,8 @@ public class GameManager : MonoBehaviour
 
     public void GoNext()
     {
-        MissionName Mission_Next = MissionManager.Instance.m_MissionNow.m_MissionName + 1;
-        MissionManager.Instance.OpenMission(Mission_Next);
+        MissionName nextMission = MissionManager.Instance.m_MissionNow.m_MissionName + 1;
+        MissionManager.Instance.OpenMission(nextMission);
     }
 
     public void GoTo(MissionName MissionIndex)
