@@ -86,8 +86,8 @@ public class Mission1 : MissionBase {
             m_bag.UseItem(true);
             m_airImage.Show();
             m_airText.Show();
-            Sequence moveSequence = DOTween.Sequence();
-            moveSequence.InsertCallback(1, delegate ()
+            Sequence delaySequence = DOTween.Sequence();
+            delaySequence.InsertCallback(1, delegate ()
             {
                 m_isOnAir = true;
             });
