@@ -103,11 +103,11 @@ public class Mission5 : MissionBase
 			m_flyImage.transform.DOScaleX(1,0);
 		}
 		Sequence seq = DOTween.Sequence ();
-		int ranValue = UnityEngine.Random.Range(0,2);
+		int pointIndex = UnityEngine.Random.Range(0,2);
 		if(m_flyType == 1)
-			seq.Append (m_flyImage.transform.DOLocalMove (rightFlyPoint[ranValue], 2));
+			seq.Append (m_flyImage.transform.DOLocalMove (rightFlyPoint[pointIndex], 2));
 		else
-			seq.Append (m_flyImage.transform.DOLocalMove (leftFlyPoint[ranValue], 2));
+			seq.Append (m_flyImage.transform.DOLocalMove (leftFlyPoint[pointIndex], 2));
 		seq.AppendCallback (()=>
 		                    {
 			FlyFlying();
