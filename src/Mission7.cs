@@ -7,7 +7,7 @@ public class Mission7:MissionBase{
     public Image m_snowflakeImage;
     public Image m_sledImage;
     private bool m_isOpenWindow;
-    private bool m_isUserSocks;
+    private bool m_isUseSocks;
     public Image m_santaClausImage;
     public Image m_santaClausDownImage;
     public Sprite[] m_santaClausSprite;
@@ -39,8 +39,8 @@ public class Mission7:MissionBase{
     }
 
     public void OnClickOpenWindow(){
-        if (m_isUserSocks){
-            MovemSled();
+        if (m_isUseSocks){
+            MoveSled();
         }
         m_isOpenWindow = true;
     }
@@ -74,9 +74,9 @@ public class Mission7:MissionBase{
 
     public void OnClickSocks(){
         if (m_isOpenWindow){
-            MovemSled();
+            MoveSled();
         }
-        m_isUserSocks = true;
+        m_isUseSocks = true;
     }
 
     void SantaClausCome(){
@@ -163,7 +163,7 @@ public class Mission7:MissionBase{
         seq.Append(m_santaClausDownImage.transform.DOLocalMoveY(-45, 2));
     }
 
-    void MovemSled(){
+    void MoveSled(){
         CoroutineManager.Instance.DelayStart(1, () => { m_sledImage.transform.DOLocalMoveX(-160, 2); });
         CoroutineManager.Instance.DelayStart(3, () => { SantaClausCome(); });
     }
@@ -202,7 +202,7 @@ public class Mission7:MissionBase{
     public void TouchPlayer(){
         if (m_bag.IsSelect("GetUpM7Z")){
             
-                if (m_isOpenWindow == false || m_isUserSocks == false){
+                if (m_isOpenWindow == false || m_isUseSocks == false){
                     UIRoot.Instance.m_LoadingBg.raycastTarget = true;
                 }else{
                     GameDataManager.SaveOperationData("GetUpM7UseZ");
@@ -215,7 +215,7 @@ public class Mission7:MissionBase{
             seq.Append(m_sleepZImage.DOFade(1, 1));
             seq.AppendCallback(() => {
 
-                    if (m_isOpenWindow == false || m_isUserSocks == false){
+                    if (m_isOpenWindow == false || m_isUseSocks == false){
                         m_bubbleImage.Show();
                         m_bubbleImage.GetComponent<UGUISpriteAnimation>().playByDelayTime(1);
                         CoroutineManager.Instance.DelayStart(2, () => {
@@ -236,7 +236,7 @@ public class Mission7:MissionBase{
             seq.Append(m_eyeImage.DOFade(1, 1));
             seq.AppendCallback(() => {
 
-                    if (m_isOpenWindow == false || m_isUserSocks == false){
+                    if (m_isOpenWindow == false || m_isUseSocks == false){
                         m_bubbleImage.Show();
                         m_bubbleImage.GetComponent<UGUISpriteAnimation>().playByDelayTime(1);
                         CoroutineManager.Instance.DelayStart(2, () => {

@@ -19,7 +19,7 @@ public class Mission8:MissionBase{
     public Image m_touchfireSplitWood;
     public Image m_fireImage;
     private bool m_isGetup;
-    private bool m_fistHook;
+    private bool m_firstHook;
     public Image[] m_snowedUnderImage;
     public Image[] m_fishingRodImage;
     public Image[] m_octopusImage;
@@ -100,11 +100,11 @@ public class Mission8:MissionBase{
             DownGirl();
         }
         else if(m_bag.IsSelect("GetUpM8_Hook")){
-            if (m_fistHook == false){
+            if (m_firstHook == false){
                 GameDataManager.SaveOperationData("GetUpM8Use_Hook");
                 m_girlSeq.Kill();
                 m_girlImage.InVisiable();
-                m_fistHook = true;
+                m_firstHook = true;
                 m_bag.UseItem(true);
                 m_ropeImage.Visiable();
                 var seq = DOTween.Sequence();
