@@ -80,7 +80,7 @@ public class MissionBase : MonoBehaviour
         if (m_bedPlayerObject == null)
         {
             GameObject bedObject = AssetBundleManager.Instance.LoadAsset<GameObject>( AssetBundleNames.prefabs, "BedObject");
-            m_bedPlayerObject = (Instantiate(bedObject) as GameObject).GetComponent<BedObject>();
+            m_bedPlayerObject = Instantiate(bedObject).GetComponent<BedObject>();
             m_bedPlayerObject.m_missionBase = this;
             m_bedPlayerObject.transform.SetParent(m_PanelsTrans, false);
             m_bedPlayerObject.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -94,7 +94,7 @@ public class MissionBase : MonoBehaviour
         if (m_bedPlayerObject == null)
         {
             GameObject bedObject= AssetBundleManager.Instance.LoadAsset<GameObject>( AssetBundleNames.prefabs, "VerticalBedObject");
-            m_bedPlayerObject = (Instantiate(bedObject) as GameObject).GetComponent<BedObject>();
+            m_bedPlayerObject = Instantiate(bedObject).GetComponent<BedObject>();
             m_bedPlayerObject.m_missionBase = this;
             m_bedPlayerObject.transform.SetParent(m_PanelsTrans, false);
             m_bedPlayerObject.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -250,10 +250,10 @@ public class MissionBase : MonoBehaviour
         setDemolishBomb(true);
         Debug.Log("base OpenSucceed");
         MissionManager.Instance.CloseAllPop();
-        int m_Index = (int)m_MissionName;
-        if (GameDataManager.LastMission < (m_Index + 1) && m_Index < 15)
+        int index = (int)m_MissionName;
+        if (GameDataManager.LastMission < (index + 1) && index < (int)MissionName.Mission16)
         {
-            GameDataManager.LastMission = (m_Index + 1);
+            GameDataManager.LastMission = (index + 1);
         }
 
         WindowManager.Instance.OpenWindow<Window_BackUI>(WindowName.Window_BackUI).Open(true, m_MissionName== MissionName.Mission16);
