@@ -83,8 +83,8 @@ public class MissionManager : MonoBehaviour
 			CloseMissionNow();
 		}
 		GameDataManager.ClearMissionDatas();
-		MissionBase temp;
-		if (!m_MissionDic.TryGetValue(Name, out temp))
+		MissionBase mission;
+		if (!m_MissionDic.TryGetValue(Name, out mission))
 		{
 			GameObject go;
 			lock (m_MissionPrefabDic)
@@ -96,14 +96,14 @@ public class MissionManager : MonoBehaviour
 				}
 			}
 			MissionManagerEx.Instance.ClearAll();
-			temp = Instantiate(go).GetComponent<MissionBase>();
-			temp.transform.SetParent(m_MissionPanel, false);
+			mission = Instantiate(go).GetComponent<MissionBase>();
+			mission.transform.SetParent(m_MissionPanel, false);
 			MissionManagerEx.Instance.OpenMission();
-			temp.Init(Name);
-			m_MissionDic.Add(Name, temp);
+			mission.Init(Name);
+			m_MissionDic.Add(Name, mission);
 		}
-		m_MissionNow = temp;
-		temp.Open();
+		m_MissionNow = mission;
+		mission.Open();
         // 開新關卡多讀取，就會顯示廣告
         adCount++;
         AdManager.Instance.ShowInterstitialAd_WaitTime(false);
@@ -209,26 +209,26 @@ public class MissionManager : MonoBehaviour
 	/// <param name="BagPopName"></param>
 	public void OpenBagPop(string BagPopName)
 	{
-		BagPopBase temp;
-		if (!m_BagPopDic.TryGetValue(BagPopName, out temp))
+		BagPopBase bagPop;
+		if (!m_BagPopDic.TryGetValue(BagPopName, out bagPop))
 		{
 			var go = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, BagPopName);
-			temp = Instantiate(go).GetComponent<BagPopBase>();
-			m_BagPopDic.Add(BagPopName, temp);
-			temp.Init(BagPopName);
-			temp.transform.SetParent(m_PopPanel, false);
+			bagPop = Instantiate(go).GetComponent<BagPopBase>();
+			m_BagPopDic.Add(BagPopName, bagPop);
+			bagPop.Init(BagPopName);
+			bagPop.transform.SetParent(m_PopPanel, false);
 		}
-		m_OpenedPops.Remove(temp);
-		m_OpenedPops.Add(temp);
-		temp.missionBase = m_MissionNow;
+		m_OpenedPops.Remove(bagPop);
+		m_OpenedPops.Add(bagPop);
+		bagPop.missionBase = m_MissionNow;
 		//判断是否要开启全屏（可以扫过UI的屏幕）
 		bool IsFg = false;
 		for (int i = 0; i < m_OpenedPops.Count; i++)
 		{
 			IsFg |= m_OpenedPops[i].m_ShowFg;
 		}
-		UIRoot.Instance.ShowPops(IsFg, temp.GetComponent<RectTransform>().sizeDelta);
-		temp.Open();
+		UIRoot.Instance.ShowPops(IsFg, bagPop.GetComponent<RectTransform>().sizeDelta);
+		bagPop.Open();
 	}
 
 	/// <summary>
