@@ -141,7 +141,7 @@ public class PlayerObject : MonoBehaviour
             {
                 // Index 6 is the slot the fallback branch uses for PlayerFaceOpenEye, so the
                 // playing face reuses that sprite.
-                m_faceImage.sprite = m_faceSprite[6];
+                m_faceImage.sprite = m_faceSprite[(int)PlayerFaceType.PlayerFaceOpenEye];
                 spriteAnimation.setEndCallBack(FaceActionOver);
 
 
