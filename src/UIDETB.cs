@@ -88,18 +88,18 @@ public class UIDETB : OperationBase ,IPointerDownHandler, IPointerUpHandler
             return;
 
         m_isEnter = false;
-        float curRate = 0;
+        float alphaSum = 0;
         for (int i = 0; i < m_nowTex.width; i++)
         {
             for (int j = 0; j < m_nowTex.height; j++)
             {
-                curRate += m_nowTex.GetPixel(i, j).a;
+                alphaSum += m_nowTex.GetPixel(i, j).a;
             }
         }
         
         if (m_DrawType == DrawType.Draw)
         {
-            if (curRate / m_maxAlpha > m_CompleteRate)
+            if (alphaSum / m_maxAlpha > m_CompleteRate)
             {
                 GameDataManager.SaveOperationData(m_OperationName);
                 m_Bag.UseItem(m_ItemDestroy);
@@ -113,7 +113,7 @@ public class UIDETB : OperationBase ,IPointerDownHandler, IPointerUpHandler
         }
         else
         {
-            if (curRate / m_maxAlpha < (1 - m_CompleteRate))
+            if (alphaSum / m_maxAlpha < (1 - m_CompleteRate))
             {
                 GameDataManager.SaveOperationData(m_OperationName);
                 m_Bag.UseItem(m_ItemDestroy);
@@ -178,9 +178,9 @@ public class UIDETB : OperationBase ,IPointerDownHandler, IPointerUpHandler
         {
             for (int j = 0; j < m_regionTex.height; j++)
             {
-                Color temp = m_regionTex.GetPixel(i, j);
-                m_maxAlpha += temp.a;
-                clearPix(ref i, ref j, temp);
+                Color pixel = m_regionTex.GetPixel(i, j);
+                m_maxAlpha += pixel.a;
+                clearPix(ref i, ref j, pixel);
             }
         }
         m_nowTex.Apply();
