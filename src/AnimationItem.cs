@@ -99,31 +99,31 @@ public class AnimationItem : OperationBase, IPointerClickHandler {
             if (m_CanRewind) {
                 m_Tweener.PlayForward();
             } else {
-                Sequence _Tweener = DOTween.Sequence();
+                Sequence sequence = DOTween.Sequence();
                 for (int i = 0; i < m_AnimationInfos.Length; i++) {
                     switch (m_AnimationInfos[i].m_AnimType) {
                         case AnimType.ImageColor:
                             for (int j = 0; j < m_AnimationInfos[i].m_Image.Length; j++) {
-                                _Tweener.Insert(m_AnimationInfos[i].m_Delay, m_AnimationInfos[i].m_Image[j].DOColor(new Color(m_AnimationInfos[i].m_Value.x, m_AnimationInfos[i].m_Value.y, m_AnimationInfos[i].m_Value.z, m_AnimationInfos[i].m_Value.z), m_AnimationInfos[i].m_Time));
+                                sequence.Insert(m_AnimationInfos[i].m_Delay, m_AnimationInfos[i].m_Image[j].DOColor(new Color(m_AnimationInfos[i].m_Value.x, m_AnimationInfos[i].m_Value.y, m_AnimationInfos[i].m_Value.z, m_AnimationInfos[i].m_Value.z), m_AnimationInfos[i].m_Time));
                             }
                             break;
                         case AnimType.Vector3:
-                            _Tweener.Insert(m_AnimationInfos[i].m_Delay, m_AnimationInfos[i].m_Trans.DOAnchorPos3D(m_AnimationInfos[i].m_Value, m_AnimationInfos[i].m_Time));
+                            sequence.Insert(m_AnimationInfos[i].m_Delay, m_AnimationInfos[i].m_Trans.DOAnchorPos3D(m_AnimationInfos[i].m_Value, m_AnimationInfos[i].m_Time));
                             break;
                         case AnimType.Scale:
-                            _Tweener.Insert(m_AnimationInfos[i].m_Delay, m_AnimationInfos[i].m_Trans.DOScale(m_AnimationInfos[i].m_Value, m_AnimationInfos[i].m_Time));
+                            sequence.Insert(m_AnimationInfos[i].m_Delay, m_AnimationInfos[i].m_Trans.DOScale(m_AnimationInfos[i].m_Value, m_AnimationInfos[i].m_Time));
                             break;
                         case AnimType.Fade:
                             for (int j = 0; j < m_AnimationInfos[i].m_Image.Length; j++) {
-                                _Tweener.Insert(m_AnimationInfos[i].m_Delay, m_AnimationInfos[i].m_Image[j].DOFade(m_AnimationInfos[i].m_Value.x, m_AnimationInfos[i].m_Time));
+                                sequence.Insert(m_AnimationInfos[i].m_Delay, m_AnimationInfos[i].m_Image[j].DOFade(m_AnimationInfos[i].m_Value.x, m_AnimationInfos[i].m_Time));
                             }
                             break;
                         case AnimType.ShakePosition:
-                            _Tweener.Insert(m_AnimationInfos[i].m_Delay, m_AnimationInfos[i].m_Trans.DOShakeAnchorPos(m_AnimationInfos[i].m_Value.x, m_AnimationInfos[i].m_Value.y, m_AnimationInfos[i].m_Vibrato, m_AnimationInfos[i].m_Randomness, false, true));
+                            sequence.Insert(m_AnimationInfos[i].m_Delay, m_AnimationInfos[i].m_Trans.DOShakeAnchorPos(m_AnimationInfos[i].m_Value.x, m_AnimationInfos[i].m_Value.y, m_AnimationInfos[i].m_Vibrato, m_AnimationInfos[i].m_Randomness, false, true));
                             break;
                         case AnimType.DelayCallBack:
                             AnimationInfo callBackInfo = m_AnimationInfos[i];
-                            _Tweener.InsertCallback(callBackInfo.m_Delay, () => callBackInfo.m_CallBack.m_CallBackEvent.Invoke());
+                            sequence.InsertCallback(callBackInfo.m_Delay, () => callBackInfo.m_CallBack.m_CallBackEvent.Invoke());
                             break;
                     }
                 }
