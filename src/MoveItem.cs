@@ -38,11 +38,11 @@ public class MoveItem : OperationBase, IPointerClickHandler {
         // moved for good: nothing to do, and the needed item stays in the bag
         if (m_Value == 1 && !m_CanRewind)
             return;
-        Window_Bag _Bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
+        Window_Bag bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
         if (!string.IsNullOrEmpty(m_NeedItemName)) {
-            if (_Bag.IsSelect(m_NeedItemName)) {
+            if (bag.IsSelect(m_NeedItemName)) {
                 if (m_ItemDestroy) {
-                    _Bag.UseItem(m_ItemDestroy);
+                    bag.UseItem(m_ItemDestroy);
                 }
             } else {
                 if (!string.IsNullOrEmpty(m_FloatingTextId)) {
@@ -60,9 +60,9 @@ public class MoveItem : OperationBase, IPointerClickHandler {
             if (m_CanRewind) {
                 m_Tweener.PlayForward();
             } else {
-                Sequence _Temp = DOTween.Sequence();
+                Sequence sequence = DOTween.Sequence();
                 for (int i = 0; i < m_MoveInfos.Length; i++) {
-                    _Temp.Insert(m_MoveInfos[i].m_Delay, m_MoveInfos[i].m_Trans.DOAnchorPos(m_MoveInfos[i].m_TargetPos, m_MoveInfos[i].m_Time));
+                    sequence.Insert(m_MoveInfos[i].m_Delay, m_MoveInfos[i].m_Trans.DOAnchorPos(m_MoveInfos[i].m_TargetPos, m_MoveInfos[i].m_Time));
                 }
             }
             m_Value = 1;
