@@ -24,11 +24,11 @@ public class GetOrSetItem : OperationBase, IPointerClickHandler {
     }
 
     public void OnPointerClick(PointerEventData eventData) {
-        Window_Bag _Bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
+        Window_Bag bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
         if (!string.IsNullOrEmpty(m_NeedItemName)) {
-            if (_Bag.IsSelect(m_NeedItemName)) {
+            if (bag.IsSelect(m_NeedItemName)) {
                 if (m_ItemDestroy) {
-                    _Bag.UseItem(m_ItemDestroy);
+                    bag.UseItem(m_ItemDestroy);
                 }
             } else {
                 if (!string.IsNullOrEmpty(m_FloatingTextId)) {
@@ -38,15 +38,15 @@ public class GetOrSetItem : OperationBase, IPointerClickHandler {
             }
         }
         for (int i = 0; i < m_GetItemName.Length; i++) {
-            _Bag.GetItem(GameDataManager.GetItemInfo(m_GetItemName[i]));
+            bag.GetItem(GameDataManager.GetItemInfo(m_GetItemName[i]));
         }
         GameDataManager.SaveOperationData(m_OperationName);
 
         if (m_DelayStart > 0) {
             CoroutineManager.Instance.DelayStart(m_DelayStart, SmoothHandle);
-            var go = MissionManager.Instance.m_MissionNow.GetType().GetMethod("Pre" + m_OperationName);
-            if (go != null)
-                go.Invoke(MissionManager.Instance.m_MissionNow, null);
+            var method = MissionManager.Instance.m_MissionNow.GetType().GetMethod("Pre" + m_OperationName);
+            if (method != null)
+                method.Invoke(MissionManager.Instance.m_MissionNow, null);
         } else {
             SmoothHandle();
         }
@@ -83,9 +83,9 @@ public class GetOrSetItem : OperationBase, IPointerClickHandler {
             m_showObject[i].gameObject.SetActive(true);
         }
 
-        var go = MissionManager.Instance.m_MissionNow.GetType().GetMethod(m_OperationName);
-        if (go != null)
-            go.Invoke(MissionManager.Instance.m_MissionNow, null);
+        var method = MissionManager.Instance.m_MissionNow.GetType().GetMethod(m_OperationName);
+        if (method != null)
+            method.Invoke(MissionManager.Instance.m_MissionNow, null);
     }
 
     public void Handle() {
