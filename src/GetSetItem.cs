@@ -42,9 +42,9 @@ public class GetSetItem : OperationBase, IPointerClickHandler {
             m_RayCastFalseImages[i].raycastTarget = false;
         }
 
-        var go = MissionManager.Instance.m_MissionNow.GetType().GetMethod(m_OperationName + 1);
-        if (go != null)
-            go.Invoke(MissionManager.Instance.m_MissionNow, null);
+        var method = MissionManager.Instance.m_MissionNow.GetType().GetMethod(m_OperationName + 1);
+        if (method != null)
+            method.Invoke(MissionManager.Instance.m_MissionNow, null);
     }
 
     public void SmoothFlip() {
@@ -67,9 +67,9 @@ public class GetSetItem : OperationBase, IPointerClickHandler {
             m_RayCastFalseImages[i].raycastTarget = true;
         }
 
-        var go = MissionManager.Instance.m_MissionNow.GetType().GetMethod(m_OperationName + 0);
-        if (go != null)
-            go.Invoke(MissionManager.Instance.m_MissionNow, null);
+        var method = MissionManager.Instance.m_MissionNow.GetType().GetMethod(m_OperationName + 0);
+        if (method != null)
+            method.Invoke(MissionManager.Instance.m_MissionNow, null);
     }
 
     public void Handle() {
