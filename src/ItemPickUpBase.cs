@@ -38,9 +38,7 @@ public class ItemPickUpBase : MonoBehaviour,IDragHandler,IEndDragHandler,IPointe
     // 将Vector3转换成Vector2
     public Vector2 Vector3ToVector2(Vector3 postion)
     {
-        Vector2 result;
-        result = new Vector2(postion.x, postion.y);
-        return result;
+        return new Vector2(postion.x, postion.y);
     }
 
     // 鼠标附托龙松开事件
