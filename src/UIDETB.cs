@@ -158,16 +158,16 @@ public class UIDETB : OperationBase ,IPointerDownHandler, IPointerUpHandler
             m_DrawShapeMethod  =DrawDiamond;
         }
 
-        DrawTypeDelegate clearPix;
+        DrawTypeDelegate initPixel;
         if (m_DrawType == DrawType.Draw)
         {
             m_DrawTypeMethod = Draw;
-            clearPix = Eraser;
+            initPixel = Eraser;
         }
         else
         {
             m_DrawTypeMethod = Eraser;
-            clearPix = Draw;
+            initPixel = Draw;
         }
 
         m_Image = GetComponent<Image>();
@@ -180,7 +180,7 @@ public class UIDETB : OperationBase ,IPointerDownHandler, IPointerUpHandler
             {
                 Color pixel = m_regionTex.GetPixel(i, j);
                 m_maxAlpha += pixel.a;
-                clearPix(ref i, ref j, pixel);
+                initPixel(ref i, ref j, pixel);
             }
         }
         m_nowTex.Apply();
