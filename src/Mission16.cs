@@ -49,9 +49,9 @@ public class Mission16 : MissionBase
         {
             UIRoot.Instance.m_LoadingBg.raycastTarget = true;
             m_fanLeafImage.GetComponent<UGUISpriteAnimation>().play();
-            Sequence s = DOTween.Sequence();
-            s.AppendInterval(2);
-            s.AppendCallback(() =>{
+            Sequence seq = DOTween.Sequence();
+            seq.AppendInterval(2);
+            seq.AppendCallback(() =>{
                 m_bedPlayerObject.m_openquiltImage.Visiable();
                 m_bedPlayerObject.m_playerObject.SetFace(PlayerObject.PlayerFaceType.PlayerFaceToothAgue);
                 OpenFailure(2);
@@ -69,14 +69,14 @@ public class Mission16 : MissionBase
         {
             UIRoot.Instance.m_LoadingBg.raycastTarget = true;
             m_bag.UseItem();
-            Sequence a = DOTween.Sequence();
-            a.Append(m_photographbackImage[0].Show());
-            a.AppendInterval(1);
-            a.AppendCallback(()=> {
+            Sequence seq = DOTween.Sequence();
+            seq.Append(m_photographbackImage[0].Show());
+            seq.AppendInterval(1);
+            seq.AppendCallback(()=> {
                 m_blushImage.Show();
             });
-            a.AppendInterval(1);
-            a.AppendCallback(() => {
+            seq.AppendInterval(1);
+            seq.AppendCallback(() => {
                 m_cigaretteImage.Visiable();
                 m_cigaretteImage.GetComponent<UGUISpriteAnimation>().play();
             });
@@ -145,9 +145,9 @@ public class Mission16 : MissionBase
         m_boyfriendImage.sprite = m_fingerBoyfriend;
         m_boyfriendImage.SetNativeSize();
         m_boyfriendImage.rectTransform.anchoredPosition = new Vector2(90.0f, 260.0f);
-        Sequence s = DOTween.Sequence();
-        s.AppendInterval(1f);
-        s.AppendCallback(() => {
+        Sequence seq = DOTween.Sequence();
+        seq.AppendInterval(1f);
+        seq.AppendCallback(() => {
             m_fightimage.Show();
             m_boyfriendImage.Hide();
             m_bedPlayerObject.OpenQuilt();
@@ -161,23 +161,23 @@ public class Mission16 : MissionBase
             m_bag.UseItem();
             GameDataManager.SaveOperationData("GetUpM16UsePhotograph");
             m_photographbackImage[1].Show();
-            Sequence s = DOTween.Sequence();
-            s.Append(m_photographbackImage[1].transform.DOLocalMoveY(130, 0.5f));
-            s.Append(m_photographbackImage[1].transform.DOLocalMoveY(135, 0.5f));
-            s.Append(m_photographbackImage[1].transform.DOLocalMoveY(130, 0.5f));
-            s.Append(m_photographbackImage[1].transform.DOLocalMoveY(135, 0.5f));
-            s.AppendCallback(()=> {
+            Sequence seq = DOTween.Sequence();
+            seq.Append(m_photographbackImage[1].transform.DOLocalMoveY(130, 0.5f));
+            seq.Append(m_photographbackImage[1].transform.DOLocalMoveY(135, 0.5f));
+            seq.Append(m_photographbackImage[1].transform.DOLocalMoveY(130, 0.5f));
+            seq.Append(m_photographbackImage[1].transform.DOLocalMoveY(135, 0.5f));
+            seq.AppendCallback(()=> {
                 m_fireImage[0].Show();
                 m_fireImage[1].Show();
             });
-            s.AppendInterval(1);
-            s.AppendCallback(()=> {
+            seq.AppendInterval(1);
+            seq.AppendCallback(()=> {
                 m_photographbackImage[1].Hide();
                 m_bedPlayerObject.Satisfaction();
                 m_bedPlayerObject.m_playerObject.SetFace(PlayerObject.PlayerFaceType.PlayerFaceGlad);
             });
-            s.AppendInterval(1);
-            s.AppendCallback(() => {
+            seq.AppendInterval(1);
+            seq.AppendCallback(() => {
                 m_fireImage[0].Hide();
                 m_fireImage[1].Hide();
                 m_bedPlayerObject.OnClickQuiltSucceed();
@@ -191,17 +191,17 @@ public class Mission16 : MissionBase
             GameDataManager.SaveOperationData("GetUpM16UseFan");
             m_isUseFan = true;
             m_bag.UseItem();
-            Sequence s = DOTween.Sequence();
-            s.AppendCallback(() => {
+            Sequence seq = DOTween.Sequence();
+            seq.AppendCallback(() => {
                 m_smallFanImage.Show();
                 m_smallFanLeafImage.Show();
             });
-            s.AppendInterval(1);
-            s.AppendCallback(() => {
+            seq.AppendInterval(1);
+            seq.AppendCallback(() => {
                 m_smallFanLeafImage.GetComponent<UGUISpriteAnimation>().play();
             });
-            s.AppendInterval(1);
-            s.AppendCallback(()=> {
+            seq.AppendInterval(1);
+            seq.AppendCallback(()=> {
                 OnClickUseFan();
             });
         }
