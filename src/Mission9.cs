@@ -95,9 +95,9 @@ public class Mission9 : MissionBase {
             UIRoot.Instance.m_LoadingBg.raycastTarget = true;
             m_wireImage.Hide();
             m_insertWireImage.Show();
-            Sequence contestSeq = DOTween.Sequence();
-            contestSeq.Append(m_insertWireImage.DOFade(1, 1));
-            contestSeq.AppendCallback(() => {
+            Sequence seq = DOTween.Sequence();
+            seq.Append(m_insertWireImage.DOFade(1, 1));
+            seq.AppendCallback(() => {
                 m_hot_waterImage.Visiable();
                 m_hot_waterImage.GetComponent<UGUISpriteAnimation>().play();
             });
@@ -113,9 +113,9 @@ public class Mission9 : MissionBase {
     }
     //插上插座动画9.4
     public void OnClickSocketAinmaiton() {
-        Sequence contestSeq = DOTween.Sequence();
-        contestSeq.AppendInterval(1);
-        contestSeq.AppendCallback(() => {
+        Sequence seq = DOTween.Sequence();
+        seq.AppendInterval(1);
+        seq.AppendCallback(() => {
             for (int i = 0; i < m_electricityImage.Length; i++) {
                 m_electricityImage[i].Show();
             }
@@ -130,22 +130,22 @@ public class Mission9 : MissionBase {
         if (m_bag.IsSelect("GetUpM9ReinforceMagnet")) {
             m_bag.UseItem();
             contestseq.Kill();
-            Sequence contestSeq = DOTween.Sequence();
+            Sequence seq = DOTween.Sequence();
             if (index == 1) {
                 GameDataManager.SaveOperationData("GetUpM9GetHotWheel");
-                contestSeq.AppendCallback(() => {
+                seq.AppendCallback(() => {
                     m_strongMagnetImage.SetActive(true);
                 });
-                contestSeq.AppendInterval(1);
-                contestSeq.Append(m_hotwheelImage.transform.DOLocalMoveY(-67, 1));
-                contestSeq.AppendInterval(1);
-                contestSeq.AppendCallback(() => {
+                seq.AppendInterval(1);
+                seq.Append(m_hotwheelImage.transform.DOLocalMoveY(-67, 1));
+                seq.AppendInterval(1);
+                seq.AppendCallback(() => {
                     m_strongMagnetImage.SetActive(false);
                     m_hotwheelImage.InVisiable();
                     m_bag.GetItem(GameDataManager.GetItemInfo("GetUpM9HotWheel"), true, false);
                 });
-                contestSeq.Append(m_nezhaObject.transform.DOLocalMoveY(-150, 1));
-                contestSeq.AppendCallback(() => {
+                seq.Append(m_nezhaObject.transform.DOLocalMoveY(-150, 1));
+                seq.AppendCallback(() => {
                     m_sunWukong.Show();
                     m_goldenCudgelImage.Hide();
                     m_sunWukongHandimage.Hide();
@@ -155,9 +155,9 @@ public class Mission9 : MissionBase {
                 UIRoot.Instance.m_LoadingBg.raycastTarget = true;
                 m_spearImage.transform.DOLocalRotate(new Vector3(0, 0, 30), 1);
                 m_goldenCudgelImage.DOFade(0, 1);
-                contestSeq.Append(m_goldenCudgelImage.DOFade(0, 1));
-                contestSeq.Append(m_nezhaObject.transform.DOLocalMoveX(-20, 1));
-                contestSeq.AppendCallback(() => {
+                seq.Append(m_goldenCudgelImage.DOFade(0, 1));
+                seq.Append(m_nezhaObject.transform.DOLocalMoveX(-20, 1));
+                seq.AppendCallback(() => {
                     m_bedPlayerObject.m_playerObject.SetFace(PlayerObject.PlayerFaceType.PlayerFaceAmazed);
                 });
                 OpenFailure(3);
@@ -166,12 +166,12 @@ public class Mission9 : MissionBase {
             UIRoot.Instance.m_LoadingBg.raycastTarget = true;
             m_bag.UseItem();
             contestseq.Kill();
-            Sequence contestSeq = DOTween.Sequence();
-            contestSeq.Append(m_swellImage.DOFade(1, 1));
-            contestSeq.AppendInterval(1);
-            contestSeq.Append(m_nezhaObject.transform.DOLocalMoveX(100, 1));
-            contestSeq.Append(m_nezhaImage.transform.DOLocalMoveX(0, 1));
-            contestSeq.AppendCallback(() => {
+            Sequence seq = DOTween.Sequence();
+            seq.Append(m_swellImage.DOFade(1, 1));
+            seq.AppendInterval(1);
+            seq.Append(m_nezhaObject.transform.DOLocalMoveX(100, 1));
+            seq.Append(m_nezhaImage.transform.DOLocalMoveX(0, 1));
+            seq.AppendCallback(() => {
                 m_bedPlayerObject.m_playerObject.SetFace(PlayerObject.PlayerFaceType.PlayerFaceAmazed);
                 OpenFailure(2);
             });
@@ -195,9 +195,9 @@ public class Mission9 : MissionBase {
         } else {
             UIRoot.Instance.m_LoadingBg.raycastTarget = true;
             m_leafImage.GetComponent<UGUISpriteAnimation>().play();
-            Sequence contestSeq = DOTween.Sequence();
-            contestSeq.AppendInterval(2);
-            contestSeq.AppendCallback(() => {
+            Sequence seq = DOTween.Sequence();
+            seq.AppendInterval(2);
+            seq.AppendCallback(() => {
                 m_bedPlayerObject.m_openquiltImage.Visiable();
                 m_bedPlayerObject.m_playerObject.SetFace(PlayerObject.PlayerFaceType.PlayerFaceToothAgue);
                 OpenFailure(2);
@@ -212,17 +212,17 @@ public class Mission9 : MissionBase {
             int index = i;
             int time = Random.Range(100, 200);
             float timeSencond = time / 100f;
-            Sequence contestSeq = DOTween.Sequence();
-            contestSeq.AppendCallback(() => {
-                int m_int_direction = Random.Range(0, 2);
-                if (m_int_direction == 0) {
+            Sequence seq = DOTween.Sequence();
+            seq.AppendCallback(() => {
+                int direction = Random.Range(0, 2);
+                if (direction == 0) {
                     m_flyImage[index].transform.DOScaleX(-1, 0);
                 } else {
                     m_flyImage[index].transform.DOScaleX(1, 0);
 
                 }
             });
-            contestSeq.AppendCallback(() => {
+            seq.AppendCallback(() => {
                 int x = Random.Range(110, 160);
                 int y = Random.Range(50, 100);
                 m_flyImage[index].transform.DOLocalMove(new Vector3(-x, -y, 0), timeSencond);
