@@ -295,20 +295,20 @@ public class Mission12 : MissionBase
             m_bag.UseItem(true);
             m_baseballImage.Visiable();
             m_baseballImage.rectTransform.localPosition = new Vector3(10, -200, 0);
-            Sequence baseballSeat = DOTween.Sequence();
-            baseballSeat.AppendCallback(delegate
+            Sequence baseballSeq = DOTween.Sequence();
+            baseballSeq.AppendCallback(delegate
             {
                 m_baseballImage.rectTransform.DORotate(new Vector3(0.8f, 0.8f, 0.8f), 1f);
             });
-            baseballSeat.Append(m_baseballImage.rectTransform.DOLocalJump(new Vector3(240, 13, 0), 40f, 1, 1f));
-            baseballSeat.AppendCallback(delegate
+            baseballSeq.Append(m_baseballImage.rectTransform.DOLocalJump(new Vector3(240, 13, 0), 40f, 1, 1f));
+            baseballSeq.AppendCallback(delegate
             {
                 m_bagImage.Show();
                 m_faintImage.Show();
                 m_bedPlayerObject.m_playerObject.SetFace(PlayerObject.PlayerFaceType.PlayerFaceFaint, null);
             });
-            baseballSeat.Append(m_baseballImage.rectTransform.DOLocalJump(new Vector3(350, -30, 0), 30f, 3, 1f));
-            baseballSeat.AppendCallback(delegate
+            baseballSeq.Append(m_baseballImage.rectTransform.DOLocalJump(new Vector3(350, -30, 0), 30f, 3, 1f));
+            baseballSeq.AppendCallback(delegate
             {
                 m_baseballImage.Hide();
                 OpenFailure(2f);
@@ -322,29 +322,29 @@ public class Mission12 : MissionBase
     public void OnClickBaseball()
     {
         m_baseballImage.Show();
-        Sequence baseballSeat = DOTween.Sequence();
-        baseballSeat.AppendCallback(delegate
+        Sequence baseballSeq = DOTween.Sequence();
+        baseballSeq.AppendCallback(delegate
         {
             m_baseballImage.rectTransform.DORotate(new Vector3(0.5f, 0.5f, 0.5f), 1f);
         });
-        baseballSeat.InsertCallback(0.8f, delegate
+        baseballSeq.InsertCallback(0.8f, delegate
         {
             m_baseballPlayerImage.GetComponent<UGUISpriteAnimation>().play();
         });
-        baseballSeat.Append(m_baseballImage.rectTransform.DOLocalJump(new Vector3(-40, 210, 0), 40f, 1, 1f));
-        baseballSeat.AppendCallback(delegate
+        baseballSeq.Append(m_baseballImage.rectTransform.DOLocalJump(new Vector3(-40, 210, 0), 40f, 1, 1f));
+        baseballSeq.AppendCallback(delegate
         {
             m_baseballImage.rectTransform.DORotate(Vector3.one, 1f);
         });
-        baseballSeat.Append(m_baseballImage.rectTransform.DOLocalJump(new Vector3(210, -100f, 0), 40f, 1, 1f));
-        baseballSeat.AppendCallback(delegate
+        baseballSeq.Append(m_baseballImage.rectTransform.DOLocalJump(new Vector3(210, -100f, 0), 40f, 1, 1f));
+        baseballSeq.AppendCallback(delegate
         {
             m_bagImage.Show();
             m_faintImage.Show();
             m_bedPlayerObject.m_playerObject.SetFace(PlayerObject.PlayerFaceType.PlayerFaceFaint, null);
         });
-        baseballSeat.Append(m_baseballImage.rectTransform.DOLocalJump(new Vector3(350, -50, 0), 30f, 3, 1f));
-        baseballSeat.AppendCallback(delegate
+        baseballSeq.Append(m_baseballImage.rectTransform.DOLocalJump(new Vector3(350, -50, 0), 30f, 3, 1f));
+        baseballSeq.AppendCallback(delegate
         {
             m_baseballImage.Hide();
             OpenFailure(2f);
