@@ -109,21 +109,21 @@ public class Mission10 : MissionBase {
             m_bag.UseItem(true);
             m_airText.Show();
             Sequence moveSequence = DOTween.Sequence();
-            int count = 7;
+            int temperature = 7;
             for (int i = 0; i < 34; i++)
             {
                 moveSequence.AppendCallback(delegate ()
                 {
-                    if (count == 30)
+                    if (temperature == 30)
                     {
                         m_redAirImage.Show();
                     }
-                    if (count > 40)
+                    if (temperature > 40)
                     {
-                        count = 40;
+                        temperature = 40;
                     }
-                    m_airText.text = count.ToString();
-                    count++;
+                    m_airText.text = temperature.ToString();
+                    temperature++;
                 });
                 moveSequence.AppendInterval(0.1f);
             }

@@ -107,17 +107,17 @@ public class Mission15 : MissionBase
             m_airText.Show();
             m_airText.text = m_airTemperature.ToString();
             Sequence seq = DOTween.Sequence();
-            int count = 10;
+            int temperature = 10;
             for (int i = 0; i < 10 * 2 + 1; i++)
             {
                 seq.AppendCallback(() =>
                 {
-                    if (count < -10)
+                    if (temperature < -10)
                     {
-                        count = -10;
+                        temperature = -10;
                     }
-                    m_airText.text = count.ToString();
-                    count--;
+                    m_airText.text = temperature.ToString();
+                    temperature--;
                 });
                 seq.AppendInterval(0.1f);
             }
