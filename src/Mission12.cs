@@ -213,7 +213,7 @@ public class Mission12 : MissionBase
         ufoSeq = DOTween.Sequence();
         ufoSeq.AppendCallback(delegate
         {
-            RandoUfo();
+            RandomUfo();
         });
         ufoSeq.AppendInterval(3f);
         ufoSeq.SetLoops(-1);
@@ -222,7 +222,7 @@ public class Mission12 : MissionBase
     /*
      * @brief 随机UFO
      */
-    private void RandoUfo()
+    private void RandomUfo()
     {
         float left = -160f;
         float right = 130f;

@@ -74,13 +74,13 @@ public class Mission13 : MissionBase
     {
         base.Init(Name);
 
-        ColockShake();
+        ClockShake();
 
         InitVerticalBed();
     }
 
     // 时钟震动
-    private void ColockShake()
+    private void ClockShake()
     {
         Sequence seq = DOTween.Sequence();
         seq.Append(m_clockImage.transform.DORotate(new Vector3(0f, 0f, -5f), 0.2f));

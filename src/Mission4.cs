@@ -56,12 +56,12 @@ public class Mission4 : MissionBase
     public override void Init(MissionName Name)
     {
         base.Init(Name);
-        ColockShake();
+        ClockShake();
         InitVerticalBed();
         m_bedPlayerObject.m_slipperImage.SetActive(false);
     }
 
-    void ColockShake()
+    void ClockShake()
     {
         Sequence seq = DOTween.Sequence();
         seq.Append(m_clockImage.transform.DORotate(new Vector3(0, 0, -5), 0.2f));
