@@ -139,8 +139,7 @@ public class PlayerObject : MonoBehaviour
             }
             else if (type == PlayerFaceType.PlayerFacePlayGame)
             {
-                // Index 6 is the slot the fallback branch uses for PlayerFaceOpenEye, so the
-                // playing face reuses that sprite.
+                // The playing face reuses the open-eye sprite.
                 m_faceImage.sprite = m_faceSprite[(int)PlayerFaceType.PlayerFaceOpenEye];
                 spriteAnimation.setEndCallBack(FaceActionOver);
 
