@@ -36,7 +36,7 @@ public class UIDETB : OperationBase ,IPointerDownHandler, IPointerUpHandler
 
     protected int m_radius;
     protected int m_halfRadius;
-    protected int m_sqrtRadius;
+    protected int m_sqrRadius;
     protected float m_maxAlpha;
 
     protected Vector2 m_Ratio;
@@ -145,7 +145,7 @@ public class UIDETB : OperationBase ,IPointerDownHandler, IPointerUpHandler
     {
         m_radius = m_BrushScale / 2;
         m_halfRadius = m_radius / 2;
-        m_sqrtRadius = m_radius * m_radius;
+        m_sqrRadius = m_radius * m_radius;
         m_trans = transform as RectTransform;
         m_halfSizedelta = m_trans.sizeDelta / 2;
         m_canvas = UIRoot.Instance.m_Canvas;
@@ -221,7 +221,7 @@ public class UIDETB : OperationBase ,IPointerDownHandler, IPointerUpHandler
             }
             for (int y = -m_radius; y <= m_radius; y++)
             {
-                if (x * x + y * y >= m_sqrtRadius)
+                if (x * x + y * y >= m_sqrRadius)
                 {
                     continue;
                 }
