@@ -110,43 +110,43 @@ public class Window_Chat : WindowBase
 
 	private void SetContentText()
 	{
-		int num = 0;
-		string b = m_ChNames[num];
-		string text = LanguageManager.Instance.GetText(m_TextsId[m_NowIndex]);
-		int num2 = -1;
-		if (m_ChNameTexts[0].text.Equals(b))
+		int speaker = 0;
+		string speakerName = m_ChNames[speaker];
+		string content = LanguageManager.Instance.GetText(m_TextsId[m_NowIndex]);
+		int shownSide = -1;
+		if (m_ChNameTexts[0].text.Equals(speakerName))
 		{
-			num2 = 0;
+			shownSide = 0;
 		}
-		else if (m_ChNameTexts[1].text.Equals(b))
+		else if (m_ChNameTexts[1].text.Equals(speakerName))
 		{
-			num2 = 1;
+			shownSide = 1;
 		}
-		if (num2 != -1)
+		if (shownSide != -1)
 		{
-			int num3 = (num2 + 1) % 2;
-			if (!string.IsNullOrEmpty(m_ChNameTexts[num3].text))
+			int otherSide = (shownSide + 1) % 2;
+			if (!string.IsNullOrEmpty(m_ChNameTexts[otherSide].text))
 			{
-				m_ChImages[num3].color = Color.grey;
+				m_ChImages[otherSide].color = Color.grey;
 			}
-			m_ChImages[num2].color = Color.white;
+			m_ChImages[shownSide].color = Color.white;
 		}
 		else
 		{
-			int num4 = (m_LastSide + 1) % 2;
-			m_ChImages[num4].sprite = m_ChSprites[num];
-			m_ChImages[num4].SetNativeSize();
+			int newSide = (m_LastSide + 1) % 2;
+			m_ChImages[newSide].sprite = m_ChSprites[speaker];
+			m_ChImages[newSide].SetNativeSize();
 			if (!string.IsNullOrEmpty(m_ChNameTexts[m_LastSide].text))
 			{
 				m_ChImages[m_LastSide].color = Color.grey;
 			}
-			m_ChImages[num4].color = Color.white;
-			m_ChNameTexts[num4].text = m_ChNames[num];
-			m_ChNameBgTrans[num4].DOSizeDelta(new Vector2(m_ChNameTexts[num4].preferredWidth + 60f, m_ChNameBgTrans[num4].sizeDelta.y), 0.25f);
-			m_LastSide = num4;
+			m_ChImages[newSide].color = Color.white;
+			m_ChNameTexts[newSide].text = m_ChNames[speaker];
+			m_ChNameBgTrans[newSide].DOSizeDelta(new Vector2(m_ChNameTexts[newSide].preferredWidth + 60f, m_ChNameBgTrans[newSide].sizeDelta.y), 0.25f);
+			m_LastSide = newSide;
 		}
 		m_ContentText.text = string.Empty;
-		m_ContentText.DOText(text, m_PerWordSpeed * (float)text.Length).OnComplete(delegate
+		m_ContentText.DOText(content, m_PerWordSpeed * content.Length).OnComplete(delegate
 		{
 			m_IsTypeWord = false;
 		});
