@@ -82,7 +82,7 @@ public class Window_Chat : WindowBase
 		}
 		else
 		{
-			m_FinishedCallBack = (Action)Delegate.Combine(m_FinishedCallBack, FinishedCallBack);
+			m_FinishedCallBack += FinishedCallBack;
 		}
 	}
 
@@ -94,7 +94,7 @@ public class Window_Chat : WindowBase
 		}
 		else
 		{
-			m_ChatFinishedCallBack = (Action)Delegate.Combine(m_ChatFinishedCallBack, ChatFinishedCallBack);
+			m_ChatFinishedCallBack += ChatFinishedCallBack;
 		}
 	}
 
