@@ -49,7 +49,7 @@ public class Window_Bag : WindowBase
 	{
 		base.Init(Name);
 		m_ItemSpacing = (m_BagItemPrefab.transform as RectTransform).sizeDelta.x + m_VerticalTrans.GetComponent<HorizontalLayoutGroup>().spacing;
-		for (int i = 0; i < 0; i++)
+		for (int i = 0; i < ItemCount; i++)
 		{
 			AddItem();
 		}
@@ -208,7 +208,7 @@ public class Window_Bag : WindowBase
 	public bool GetItem(string name, out BagItem item)
 	{
 		item = m_ItemList.Find((BagItem a) => a.m_Info != null && a.m_Info.m_ItemName.Equals(name));
-		return (item == null) ? false : true;
+		return item != null;
 	}
 
 	public void DeleteItem(string name)
@@ -257,12 +257,12 @@ public class Window_Bag : WindowBase
 
 	private BagItem AddItem()
 	{
-		Transform transform = UnityEngine.Object.Instantiate<GameObject>(m_BagItemPrefab).transform;
-		transform.SetParent(m_VerticalTrans, false);
-		BagItem component = transform.GetComponent<BagItem>();
-		component.Init(this);
-		m_ItemList.Add(component);
-		return component;
+		Transform itemTrans = UnityEngine.Object.Instantiate<GameObject>(m_BagItemPrefab).transform;
+		itemTrans.SetParent(m_VerticalTrans, false);
+		BagItem item = itemTrans.GetComponent<BagItem>();
+		item.Init(this);
+		m_ItemList.Add(item);
+		return item;
 	}
 
 	private void FloatingImage(BagItem Item)
@@ -274,10 +274,7 @@ public class Window_Bag : WindowBase
 		}
 		else
 		{
-			image = new GameObject("Floating", new Type[]
-			{
-				typeof(Image)
-			}).GetComponent<Image>();
+			image = new GameObject("Floating", typeof(Image)).GetComponent<Image>();
 			image.raycastTarget = false;
 			image.transform.SetParent(base.transform, false);
 		}
@@ -285,10 +282,10 @@ public class Window_Bag : WindowBase
 		image.enabled = true;
 		RectTransform rT = image.rectTransform;
 		image.SetNativeSize();
-		float num = 100f / image.rectTransform.sizeDelta.x;
-		float num2 = 100f / image.rectTransform.sizeDelta.y;
-		float num3 = (num < num2) ? num : num2;
-		image.rectTransform.localScale = new Vector3(num3, num3, 1f);
+		float scaleX = 100f / image.rectTransform.sizeDelta.x;
+		float scaleY = 100f / image.rectTransform.sizeDelta.y;
+		float scale = (scaleX < scaleY) ? scaleX : scaleY;
+		image.rectTransform.localScale = new Vector3(scale, scale, 1f);
 		image.rectTransform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		rT.DOMove(Item.m_IconTrans.position, 0.4f).OnComplete(delegate
 		{
@@ -347,8 +344,7 @@ public class Window_Bag : WindowBase
 		m_LastItemSelect = null;
 		m_CSIcon.sprite = Info.m_BigSprite;
 		m_CSIcon.SetNativeSize();
-		bool enabled = m_CSBg.enabled = true;
-		m_CSIcon.enabled = enabled;
+		m_CSIcon.enabled = m_CSBg.enabled = true;
 	}
 
 	private void CloseBig()
@@ -359,8 +355,7 @@ public class Window_Bag : WindowBase
 		}
 		m_SelectedItem = (m_LastItemSelect = null);
 		m_CSIcon.sprite = null;
-		bool enabled = m_CSBg.enabled = false;
-		m_CSIcon.enabled = enabled;
+		m_CSIcon.enabled = m_CSBg.enabled = false;
 	}
 
 	private bool ContaionCombiInfo(ItemInfo last, ItemInfo now)
@@ -433,42 +428,42 @@ public class Window_Bag : WindowBase
 		}
 		else
 		{
-			BagItem item;
-			BagItem item2;
+			BagItem part1Item;
+			BagItem part2Item;
 			if (m_SelectedItem.m_Info.m_ItemName.Equals(cSInfo.m_Part1Name))
 			{
-				item = m_SelectedItem;
-				item2 = m_LastItemSelect;
+				part1Item = m_SelectedItem;
+				part2Item = m_LastItemSelect;
 			}
 			else
 			{
-				item = m_LastItemSelect;
-				item2 = m_SelectedItem;
+				part1Item = m_LastItemSelect;
+				part2Item = m_SelectedItem;
 			}
 			if (cSInfo.m_Destroy1)
 			{
-				RemoveItem(item);
+				RemoveItem(part1Item);
 			}
 			if (cSInfo.m_Destroy2)
 			{
-				RemoveItem(item2);
+				RemoveItem(part2Item);
 			}
 		}
-		ItemInfo[] array = new ItemInfo[cSInfo.m_CombiName.Length];
-		for (int i = 0; i < array.Length; i++)
+		ItemInfo[] newInfos = new ItemInfo[cSInfo.m_CombiName.Length];
+		for (int i = 0; i < newInfos.Length; i++)
 		{
-			array[i] = GameDataManager.GetItemInfo(cSInfo.m_CombiName[i]);
+			newInfos[i] = GameDataManager.GetItemInfo(cSInfo.m_CombiName[i]);
 		}
 		Sort();
-		BagItem item3 = GetItem(array[0], true, false);
-		for (int j = 1; j < array.Length; j++)
+		BagItem firstNewItem = GetItem(newInfos[0], true, false);
+		for (int j = 1; j < newInfos.Length; j++)
 		{
-			GetItem(array[j], true, false);
+			GetItem(newInfos[j], true, false);
 		}
 		CloseBig();
 		m_LastItemSelect = null;
-		m_SelectedItem = item3;
-		item3.Select();
+		m_SelectedItem = firstNewItem;
+		firstNewItem.Select();
 	}
 
 	public void Btn_CloseBig()
