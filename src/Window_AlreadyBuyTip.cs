@@ -97,7 +97,7 @@ public class Window_AlreadyBuyTip : WindowBase
     {
         // True when TipManager holds at least one unlocked hint for this level.
         List<string> list = TipManager.Instance.GetMissionAreadyBuyTips(m_MissionId);
-        return list.Count > 0 ? true : false;
+        return list.Count > 0;
     }
 
     private void ShowTyep()
@@ -223,11 +223,10 @@ public class Window_AlreadyBuyTip : WindowBase
 
                 for (int i = 0; i < nowMisAreadyBuyTipIDs.Count; i++)
                 {
-                    string str = nowMisAreadyBuyTipIDs[i];
-                    bool IsCheck = IsCheckOk(str);
-                    if (!IsCheck)
+                    string tipId = nowMisAreadyBuyTipIDs[i];
+                    if (!IsCheckOk(tipId))
                     {
-                        ShowImageById(str);
+                        ShowImageById(tipId);
                         checkIndex = i;
                         break;
                     }
@@ -342,8 +341,7 @@ public class Window_AlreadyBuyTip : WindowBase
         base.Open();
         // m_MissionId must be set before ShowTyep, because every TipManager lookup it triggers
         // reads this id.
-        int missionId = (int)MissionManager.Instance.m_MissionNow.m_MissionName + 1;
-        m_MissionId = missionId;
+        m_MissionId = (int)MissionManager.Instance.m_MissionNow.m_MissionName + 1;
         ShowTyep();
         // Time scale 0 pauses the game while hints are on screen; Close sets it back to 1.
         GameManager.Instance.GameTimeScale(0, false);
@@ -378,18 +376,17 @@ public class Window_AlreadyBuyTip : WindowBase
         // Out-of-range indexes do nothing, so callers may pass -1 or the list count.
         if (this.nowMisAreadyBuyTipIDs.Count > 0 && index > -1 && index < this.nowMisAreadyBuyTipIDs.Count)
         {
-            string str = this.nowMisAreadyBuyTipIDs[index];
-            TipsInfo tipsInfo = TipManager.Instance.GetTipInfoByID(str);
+            TipsInfo tipsInfo = TipManager.Instance.GetTipInfoByID(this.nowMisAreadyBuyTipIDs[index]);
 
             // The hint's UseGold value, turned to a string, is used as the language key for the
             // title.
             m_titleText.text = LanguageManager.Instance.GetText(tipsInfo.UseGold.ToString());
-            Sprite image = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, tipsInfo.PicName);
-            m_TipImage.sprite = image;
+            Sprite sprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, tipsInfo.PicName);
+            m_TipImage.sprite = sprite;
 
             // The fitter gets the sprite's width-to-height ratio so the image keeps its
             // proportions, and the scroll content is moved back to its origin for each new page.
-            m_AspectRatioFitter.aspectRatio = image.textureRect.width / image.textureRect.height;
+            m_AspectRatioFitter.aspectRatio = sprite.textureRect.width / sprite.textureRect.height;
             m_TipImageConent.anchoredPosition = Vector2.zero;
         }
     }
@@ -578,15 +575,15 @@ public class Window_AlreadyBuyTip : WindowBase
         TipsInfo tipsInfo = TipManager.Instance.GetTipInfoByID(id);
         string condition = tipsInfo.Condition;
         string[] conditionArry = condition.Split(',');
-        bool allInBar = true;
+        bool allDone = true;
         for (int i = 0; i < conditionArry.Length; i++)
         {
             if (!GameDataManager.GetOpreationData(conditionArry[i]))//按钮是否点
             {
-                allInBar = false;
+                allDone = false;
             }
         }
-        return allInBar;
+        return allDone;
     }
 
     /// <summary>
