@@ -247,10 +247,10 @@ public class Window_Start : WindowBase
     /// </summary>
     public void Btn_OpenConsolo()
     {
-        GameObject obj = GameObject.Find("Debug");
-        if (obj != null)
+        GameObject debugObject = GameObject.Find("Debug");
+        if (debugObject != null)
         {
-            LogToScreen logToScreen = obj.GetComponent<LogToScreen>();
+            LogToScreen logToScreen = debugObject.GetComponent<LogToScreen>();
             if (logToScreen != null)
             {
                 logToScreen.m_DrawWindow = true;
