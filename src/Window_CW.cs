@@ -146,18 +146,18 @@ public class Window_CW : WindowBase
         OpenCWOk();
     }
 
-    public void ShowNotConnection(Action m_yesCallBack)
+    public void ShowNotConnection(Action yesCallBack)
     {
         m_CWTitleText.SetText(TextID.ConnectionFailedTitle);
         m_CWContent.SetText(TextID.ConnectionFailedContent);
         UIRoot.Instance.CloseLoading(false);
         OpenCWOk();
-        this.m_YesCallback = m_yesCallBack;
+        this.m_YesCallback = yesCallBack;
     }
     /// <summary>
     /// 寻物完成弹窗
     /// </summary>
-    public void ShowCongratulation(Action m_SelectFinishCallBack)
+    public void ShowCongratulation(Action selectFinishCallBack)
     {
         this.m_CWTitleText.SetText(TextID.CongratulationTitle);
         this.m_CWContent.SetText(TextID.CongratulationContent);
@@ -170,9 +170,9 @@ public class Window_CW : WindowBase
         m_CancelCallback =  () => {
           GameManager.Instance.BackToStart();
         };
-        m_CancelCallback += m_SelectFinishCallBack;
+        m_CancelCallback += selectFinishCallBack;
         // Delegates combine by value, so Yes runs opening LikeUrl, then BackToStart, then
-        // m_SelectFinishCallBack, in that order. Cancel runs only the last two.
+        // selectFinishCallBack, in that order. Cancel runs only the last two.
         this.m_YesCallback += this.m_CancelCallback;
     }
 
