@@ -36,7 +36,7 @@ public class Window_Common : WindowBase
 
 	public Image m_windowBg;
 
-	private Window_Common.SettingType settingType = Window_Common.SettingType.Hide;
+	private SettingType settingType = SettingType.Hide;
 
 	public GameObject m_settingViewObject;
 
@@ -48,7 +48,7 @@ public class Window_Common : WindowBase
 		base.Init(Name);
 		this.m_ClickTweener = DOTween.Sequence().Append(this.m_ClickEffectTrans.DORotate(new Vector3(0f, 0f, -360f), 0.5f, RotateMode.FastBeyond360).SetEase(Ease.Linear)).Insert(0.1f, this.m_ClickEffectTrans.DOScale(Vector3.zero, 0.4f)).Insert(0.1f, this.m_ClickEffectTrans.GetComponent<Image>().DOFade(0f, 0.4f)).SetAutoKill(false);
 		this.m_ClickTweener.Complete();
-		Extension.SetText(this.m_SkipText, TextID.BtnSkip);
+		this.m_SkipText.SetText(TextID.BtnSkip);
 		this.UpdateAdButton();
         if (UIRoot.Instance.m_is16Or9)
         {
@@ -91,14 +91,14 @@ public class Window_Common : WindowBase
 
 	public void ShowSkipBtn(int SkipNum, Action SkipCallBack)
 	{
-		this.m_SkipImage.enabled = (this.m_SkipText.enabled = true);
+		this.m_SkipImage.enabled = this.m_SkipText.enabled = true;
 		this.m_SkipCallBack = SkipCallBack;
 		this.m_SkipNum = SkipNum;
 	}
 
 	public void HideSkipBtn()
 	{
-		this.m_SkipImage.enabled = (this.m_SkipText.enabled = false);
+		this.m_SkipImage.enabled = this.m_SkipText.enabled = false;
 		this.m_SkipCallBack = null;
 	}
 
@@ -146,7 +146,7 @@ public class Window_Common : WindowBase
 	{
 		this.m_settingViewObject.transform.DOScale(Vector3.zero, 0.1f);
 
-		settingType = Window_Common.SettingType.Hide;
+		settingType = SettingType.Hide;
 
 	}
 
@@ -157,9 +157,9 @@ public class Window_Common : WindowBase
 		this.SetSound(GameDataManager.IsOpenSound, true);
 	}
 
-	public void SetSound(bool isIcon, bool isPlay)
+	public void SetSound(bool isOpenSound, bool isPlay)
 	{
-		if (isIcon)
+		if (isOpenSound)
 		{
 			this.m_SoundBtnImage.sprite = this.m_SoundBtnSprites[0];
 			if (isPlay)
