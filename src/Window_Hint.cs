@@ -39,7 +39,7 @@ public class Window_Hint : WindowBase {
         AdManager.Instance.ShowBannerAd(false);
         // The mission is read once here, so the end callback releases that same mission even if
         // another one has started.
-        MissionBase miss = MissionManager.Instance.m_MissionNow;
+        MissionBase mission = MissionManager.Instance.m_MissionNow;
         // The level number shown is the enum value plus one; for example, value 11 gives index 12.
         int index = (int)name + 1;
         //领带/染色
@@ -82,8 +82,8 @@ public class Window_Hint : WindowBase {
              m_numberImage [1].SetNativeSize ();
         }
         //判断当前关卡，是否设置该动画为touchlose状态
-        if (miss) {
-            miss.setTouchLose (true);
+        if (mission) {
+            mission.setTouchLose (true);
         }
              
         //激活当前对象
@@ -102,8 +102,8 @@ public class Window_Hint : WindowBase {
         {
              m_necktieBgImage.gameObject.SetActive(false);
             //判断当前关卡，是否设置该动画为touchlose状态
-            if (miss) {
-                miss.setTouchLose (false);
+            if (mission) {
+                mission.setTouchLose (false);
             }
         });
     }
