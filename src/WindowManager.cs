@@ -46,17 +46,17 @@ public class WindowManager : MonoBehaviour
 		WindowBase windowBase;
 		if (!m_WindowDic.TryGetValue(Name, out windowBase))
 		{
-			GameObject value;
+			GameObject prefab;
 			lock (m_WindowPrefabDic)
 			{
-				if (!m_WindowPrefabDic.TryGetValue(Name.ToString(), out value))
+				if (!m_WindowPrefabDic.TryGetValue(Name.ToString(), out prefab))
 				{
-					value = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, Name.ToString());
-					m_WindowPrefabDic.Add(Name.ToString(), value);
+					prefab = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, Name.ToString());
+					m_WindowPrefabDic.Add(Name.ToString(), prefab);
 				}
 			}
 
-			windowBase = Instantiate(value).GetComponent<WindowBase>();
+			windowBase = Instantiate(prefab).GetComponent<WindowBase>();
 
 			windowBase.transform.SetParent(UIRoot.Instance.m_WindowPanels[(int)windowBase.m_Depth], false);
 			m_WindowDic.Add(Name, windowBase);
