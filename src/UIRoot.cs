@@ -62,9 +62,9 @@ public class UIRoot : MonoBehaviour
 
         var scaler = GetComponent<CanvasScaler>();
         float maxScreen = scaler.referenceResolution.x / scaler.referenceResolution.y;
-        float deviceScreen = (float)Screen.width / (float)Screen.height;
+        float deviceScreen = (float)Screen.width / Screen.height;
         Debug.Log("Screen.width"+Screen.width+ "Screen.height"+Screen.height);
-        if ((float)Screen.height / (float)Screen.width > 1.778)
+        if ((float)Screen.height / Screen.width > 1.778)
         {
             m_is16Or9 = true;
         }
