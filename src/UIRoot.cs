@@ -108,10 +108,10 @@ public class UIRoot : MonoBehaviour
         m_LoadingBg.enabled = true;
         m_PopScaleTweener = m_PopScaleTrans.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutBack).SetAutoKill(false).Pause();
 
-        RectTransform popFG = m_PopCloseMask.rectTransform;
+        RectTransform popMaskTrans = m_PopCloseMask.rectTransform;
         Vector2 size = m_FullScreenSize;
         m_LoadingBg.rectTransform.sizeDelta = size;
-        popFG.sizeDelta = size;
+        popMaskTrans.sizeDelta = size;
 
         NorvarioSDK.Instance.Init(m_Canvas, IAPTYPE.AiBei, true);
         TextAsset textAsset = AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.gamedatas, "TipConfig");
