@@ -126,7 +126,7 @@ public class Window_Store : WindowBase
         //产品常量
         int[] products = (int[])Enum.GetValues(typeof(ProductName));
         //商品标题文本
-        string strProductTitle = LanguageManager.Instance.GetText(((int)204).ToString());
+        string strProductTitle = LanguageManager.Instance.GetText(204.ToString());
         //设置非金币商品的标题
         m_ProductTitleText[0].SetText(TextID.BtnRemoveAd);
 
