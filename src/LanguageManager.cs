@@ -34,20 +34,20 @@ public class LanguageManager
 	public void RefreshTexts()
 	{
 		m_TextDic.Clear();
-		var textas = AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.gamedatas, "LanguageText");
-		var gamedata = JsonUtility.FromJson<GameDatas>(textas.text);
-		for (int i = 0; i < gamedata.Infos.Length; i++)
+		var textAsset = AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.gamedatas, "LanguageText");
+		var languageTexts = JsonUtility.FromJson<GameDatas>(textAsset.text);
+		for (int i = 0; i < languageTexts.Infos.Length; i++)
 		{
-			m_TextDic.Add(gamedata.Infos[i].Texts[0], gamedata.Infos[i].Texts[GameDataManager.Language]);
+			m_TextDic.Add(languageTexts.Infos[i].Texts[0], languageTexts.Infos[i].Texts[GameDataManager.Language]);
 		}
 		//章節文本
-		textas = AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.gamedatas, "ChatTexts");
-		var gamedatas = JsonUtility.FromJson<GameDatas>(textas.text);
+		textAsset = AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.gamedatas, "ChatTexts");
+		var chatTexts = JsonUtility.FromJson<GameDatas>(textAsset.text);
 		Dictionary<string, int> dics = new Dictionary<string, int>();
-		for (int i = 0; i < gamedatas.Infos.Length; i++)
+		for (int i = 0; i < chatTexts.Infos.Length; i++)
 		{
-			m_TextDic.Add(gamedatas.Infos[i].Texts[0], gamedatas.Infos[i].Texts[GameDataManager.Language]);
-			dics.Add(gamedatas.Infos[i].Texts[0], int.Parse(gamedatas.Infos[i].Texts[8]));
+			m_TextDic.Add(chatTexts.Infos[i].Texts[0], chatTexts.Infos[i].Texts[GameDataManager.Language]);
+			dics.Add(chatTexts.Infos[i].Texts[0], int.Parse(chatTexts.Infos[i].Texts[8]));
 		}
 	}
 
