@@ -126,13 +126,13 @@ public class Window_Store : WindowBase
         //产品常量
         int[] products = (int[])Enum.GetValues(typeof(ProductName));
         //商品标题文本
-        string strProductTitle = LanguageManager.Instance.GetText(204.ToString());
+        string strProductTitle = LanguageManager.Instance.GetText(((int)TextID.BtnBuyGold).ToString());
         //设置非金币商品的标题
         m_ProductTitleText[0].SetText(TextID.BtnRemoveAd);
 
         for (int i = 1; i < m_ProductTitleText.Length; i++)
         {
-            // Each coin title is text 204 with [num] replaced by the numeric value of the matching
+            // Each coin title is text BtnBuyGold with [num] replaced by the numeric value of the matching
             // ProductName. The enum must therefore have at least as many values as there are title
             // texts.
             m_ProductTitleText[i].text = strProductTitle.Replace("[num]", products[i].ToString());
